@@ -1,0 +1,6 @@
+/// <summary>
+/// Follows waypoints exactly as PathFollower does, adding nothing.
+/// </summary>
+public class Boing : PathFollower
+{
+}
