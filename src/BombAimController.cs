@@ -50,7 +50,7 @@ public class BombAimController : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		if(AirplaneCombat.Instance.CurrentMissile.type!=MissilePool.Type.Bomb)			
+		if(AirplaneCombat.Instance.CurrentMissile.type!=AmmoType.BOMB)			
 		{
 			aimPoint.gameObject.SetActive(false);
 			return;

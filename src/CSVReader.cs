@@ -15,7 +15,7 @@ public class CSVReader
 	/// Plain "\n" is the second alternative, so files with Unix, Windows or old Mac line endings
 	/// all split into rows.
 	/// </summary>
-	static string LINE_SPLIT_RE = @"\r\n|\n\r|\r";
+	static string LINE_SPLIT_RE = @"\r\n|\n|\r";
 	static char[] TRIM_CHARS = { '"' };
 	
 	/// <summary>

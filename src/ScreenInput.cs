@@ -178,9 +178,9 @@ public class ScreenInput : MonoBehaviour {
 		// sized weapons_btn. Example: a 200 px button gives a scale of 1.1.
 		ammoAmnt.textScale = weapons_btn.width * 0.0055f;
 		
-		// With the touch pad the boost button takes the left-side spot, so the virtual joystick is
+		// Without the touch pad the boost button takes the left-side spot, so the virtual joystick is
 		// paused and switched off.
-		if (StateKeeper.Instance.MMControl == MovementControl.TouchPad) {
+		if (StateKeeper.Instance.MMControl != MovementControl.TouchPad) {
 			GetComponent<VirtualJoystickRegion>().OnPause();
 			GetComponent<VirtualJoystickRegion>().enabled = false;
 		}
@@ -205,7 +205,7 @@ public class ScreenInput : MonoBehaviour {
 
 		ammoPos.SetPosition (ammoAmnt);
 		
-		if (StateKeeper.Instance.MMControl == MovementControl.TouchPad) {			
+		if (StateKeeper.Instance.MMControl != MovementControl.TouchPad) {			
 			boostPosLeft.SetSizeAndPosition(boost_btn);
 		} else {
 			boostPos.SetSizeAndPosition(boost_btn);			
@@ -225,7 +225,7 @@ public class ScreenInput : MonoBehaviour {
 	/// </summary>
 	public void RecheckControls () {
 
-		if (StateKeeper.Instance.MMControl == MovementControl.TouchPad) {			
+		if (StateKeeper.Instance.MMControl != MovementControl.TouchPad) {			
 			boostPosLeft.SetSizeAndPosition(boost_btn);
 			GetComponent<VirtualJoystickRegion>().OnPause();
 			GetComponent<VirtualJoystickRegion>().enabled = false;

@@ -3,6 +3,18 @@ using AD;
 
 namespace AD {
 	/// <summary>
+	/// An ad network: caches, shows and hides its banner and interstitial.
+	/// </summary>
+	public interface AdInterface {
+		void CacheBanner ();
+		void CacheInterstitial ();
+		void ShowBanner ();
+		void ShowInterstitial ();
+		void HideBanner ();
+		void HideInterstitial ();
+	}
+
+	/// <summary>
 	/// The shared AdInterface that every Cache, Show and Hide call goes through. It must be set
 	/// before they run.
 	/// </summary>

@@ -1,0 +1,8 @@
+/// <summary>
+/// Who fired a bullet.
+/// </summary>
+public enum BulletType
+{
+	Enemy,
+	Player
+}

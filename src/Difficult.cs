@@ -1,0 +1,6 @@
+public enum Difficult
+{
+	EASY,
+	MEDIUM,
+	HARD
+}

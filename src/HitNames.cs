@@ -1,0 +1,9 @@
+/// <summary>
+/// Surface a hit lands on.
+/// </summary>
+public enum HitNames
+{
+	METAL,
+	GROUND,
+	WATER
+}

@@ -1,0 +1,254 @@
+// Part of the stand-in for the Unity engine's math types: Matrix4x4.
+using System;
+using System.Globalization;
+
+namespace UnityEngine {
+
+	/// <summary>
+	/// A 4x4 matrix acting on column vectors (M * v), so in A * B, B is applied first. Field mRC is
+	/// row R, column C. this[row, column]; this[index] counts down the columns (index = row + 4 * column).
+	/// new Matrix4x4() is all zeros.
+	/// </summary>
+	public struct Matrix4x4 {
+
+		public float m00;
+		public float m10;
+		public float m20;
+		public float m30;
+		public float m01;
+		public float m11;
+		public float m21;
+		public float m31;
+		public float m02;
+		public float m12;
+		public float m22;
+		public float m32;
+		public float m03;
+		public float m13;
+		public float m23;
+		public float m33;
+
+		public float this[int row, int column] {
+			get { return this[row + column * 4]; }
+			set { this[row + column * 4] = value; }
+		}
+
+		public float this[int index] {
+			get {
+				switch (index) {
+					case 0: return m00;
+					case 1: return m10;
+					case 2: return m20;
+					case 3: return m30;
+					case 4: return m01;
+					case 5: return m11;
+					case 6: return m21;
+					case 7: return m31;
+					case 8: return m02;
+					case 9: return m12;
+					case 10: return m22;
+					case 11: return m32;
+					case 12: return m03;
+					case 13: return m13;
+					case 14: return m23;
+					case 15: return m33;
+					default: throw new IndexOutOfRangeException("Invalid matrix index!");
+				}
+			}
+			set {
+				switch (index) {
+					case 0: m00 = value; break;
+					case 1: m10 = value; break;
+					case 2: m20 = value; break;
+					case 3: m30 = value; break;
+					case 4: m01 = value; break;
+					case 5: m11 = value; break;
+					case 6: m21 = value; break;
+					case 7: m31 = value; break;
+					case 8: m02 = value; break;
+					case 9: m12 = value; break;
+					case 10: m22 = value; break;
+					case 11: m32 = value; break;
+					case 12: m03 = value; break;
+					case 13: m13 = value; break;
+					case 14: m23 = value; break;
+					case 15: m33 = value; break;
+					default: throw new IndexOutOfRangeException("Invalid matrix index!");
+				}
+			}
+		}
+
+		public static Matrix4x4 identity {
+			get {
+				Matrix4x4 m = new Matrix4x4();
+				m.m00 = 1f;
+				m.m11 = 1f;
+				m.m22 = 1f;
+				m.m33 = 1f;
+				return m;
+			}
+		}
+
+		/// <summary>Translation times rotation times scale: scales, then rotates, then moves by pos.</summary>
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
+			float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
+			float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2;
+			float xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
+			float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = (1f - (yy + zz)) * s.x;
+			m.m10 = (xy + wz) * s.x;
+			m.m20 = (xz - wy) * s.x;
+			m.m01 = (xy - wz) * s.y;
+			m.m11 = (1f - (xx + zz)) * s.y;
+			m.m21 = (yz + wx) * s.y;
+			m.m02 = (xz + wy) * s.z;
+			m.m12 = (yz - wx) * s.z;
+			m.m22 = (1f - (xx + yy)) * s.z;
+			m.m03 = pos.x;
+			m.m13 = pos.y;
+			m.m23 = pos.z;
+			m.m33 = 1f;
+			return m;
+		}
+
+		/// <summary>Makes this matrix TRS(pos, q, s).</summary>
+		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) {
+			this = TRS(pos, q, s);
+		}
+
+		/// <summary>A matrix that scales by vector along each axis.</summary>
+		public static Matrix4x4 Scale(Vector3 vector) {
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = vector.x;
+			m.m11 = vector.y;
+			m.m22 = vector.z;
+			m.m33 = 1f;
+			return m;
+		}
+
+		/// <summary>
+		/// An OpenGL-style perspective projection: fov is the vertical field of view in degrees; the
+		/// view looks down -z, and depth from zNear to zFar maps to -1..1.
+		/// </summary>
+		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar) {
+			double f = 1.0 / Math.Tan(fov * Math.PI / 360.0);
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = (float)(f / aspect);
+			m.m11 = (float)f;
+			m.m22 = (zFar + zNear) / (zNear - zFar);
+			m.m23 = 2f * zFar * zNear / (zNear - zFar);
+			m.m32 = -1f;
+			return m;
+		}
+
+		/// <summary>An OpenGL-style orthographic projection of the box onto -1..1 on every axis (z negated).</summary>
+		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar) {
+			Matrix4x4 m = new Matrix4x4();
+			m.m00 = 2f / (right - left);
+			m.m11 = 2f / (top - bottom);
+			m.m22 = -2f / (zFar - zNear);
+			m.m03 = -(right + left) / (right - left);
+			m.m13 = -(top + bottom) / (top - bottom);
+			m.m23 = -(zFar + zNear) / (zFar - zNear);
+			m.m33 = 1f;
+			return m;
+		}
+
+		public Matrix4x4 transpose {
+			get {
+				Matrix4x4 t = new Matrix4x4();
+				for (int r = 0; r < 4; r++)
+					for (int c = 0; c < 4; c++)
+						t[c, r] = this[r, c];
+				return t;
+			}
+		}
+
+		/// <summary>The inverse matrix, or all zeros when this one cannot be inverted.</summary>
+		public Matrix4x4 inverse {
+			get {
+				double[] a = new double[16];
+				for (int i = 0; i < 16; i++)
+					a[i] = this[i / 4, i % 4];
+				double[] inv = new double[16];
+				// Cofactors of the row-major array a, transposed (the adjugate).
+				inv[0] = a[5] * a[10] * a[15] - a[5] * a[11] * a[14] - a[9] * a[6] * a[15] + a[9] * a[7] * a[14] + a[13] * a[6] * a[11] - a[13] * a[7] * a[10];
+				inv[4] = -a[4] * a[10] * a[15] + a[4] * a[11] * a[14] + a[8] * a[6] * a[15] - a[8] * a[7] * a[14] - a[12] * a[6] * a[11] + a[12] * a[7] * a[10];
+				inv[8] = a[4] * a[9] * a[15] - a[4] * a[11] * a[13] - a[8] * a[5] * a[15] + a[8] * a[7] * a[13] + a[12] * a[5] * a[11] - a[12] * a[7] * a[9];
+				inv[12] = -a[4] * a[9] * a[14] + a[4] * a[10] * a[13] + a[8] * a[5] * a[14] - a[8] * a[6] * a[13] - a[12] * a[5] * a[10] + a[12] * a[6] * a[9];
+				inv[1] = -a[1] * a[10] * a[15] + a[1] * a[11] * a[14] + a[9] * a[2] * a[15] - a[9] * a[3] * a[14] - a[13] * a[2] * a[11] + a[13] * a[3] * a[10];
+				inv[5] = a[0] * a[10] * a[15] - a[0] * a[11] * a[14] - a[8] * a[2] * a[15] + a[8] * a[3] * a[14] + a[12] * a[2] * a[11] - a[12] * a[3] * a[10];
+				inv[9] = -a[0] * a[9] * a[15] + a[0] * a[11] * a[13] + a[8] * a[1] * a[15] - a[8] * a[3] * a[13] - a[12] * a[1] * a[11] + a[12] * a[3] * a[9];
+				inv[13] = a[0] * a[9] * a[14] - a[0] * a[10] * a[13] - a[8] * a[1] * a[14] + a[8] * a[2] * a[13] + a[12] * a[1] * a[10] - a[12] * a[2] * a[9];
+				inv[2] = a[1] * a[6] * a[15] - a[1] * a[7] * a[14] - a[5] * a[2] * a[15] + a[5] * a[3] * a[14] + a[13] * a[2] * a[7] - a[13] * a[3] * a[6];
+				inv[6] = -a[0] * a[6] * a[15] + a[0] * a[7] * a[14] + a[4] * a[2] * a[15] - a[4] * a[3] * a[14] - a[12] * a[2] * a[7] + a[12] * a[3] * a[6];
+				inv[10] = a[0] * a[5] * a[15] - a[0] * a[7] * a[13] - a[4] * a[1] * a[15] + a[4] * a[3] * a[13] + a[12] * a[1] * a[7] - a[12] * a[3] * a[5];
+				inv[14] = -a[0] * a[5] * a[14] + a[0] * a[6] * a[13] + a[4] * a[1] * a[14] - a[4] * a[2] * a[13] - a[12] * a[1] * a[6] + a[12] * a[2] * a[5];
+				inv[3] = -a[1] * a[6] * a[11] + a[1] * a[7] * a[10] + a[5] * a[2] * a[11] - a[5] * a[3] * a[10] - a[9] * a[2] * a[7] + a[9] * a[3] * a[6];
+				inv[7] = a[0] * a[6] * a[11] - a[0] * a[7] * a[10] - a[4] * a[2] * a[11] + a[4] * a[3] * a[10] + a[8] * a[2] * a[7] - a[8] * a[3] * a[6];
+				inv[11] = -a[0] * a[5] * a[11] + a[0] * a[7] * a[9] + a[4] * a[1] * a[11] - a[4] * a[3] * a[9] - a[8] * a[1] * a[7] + a[8] * a[3] * a[5];
+				inv[15] = a[0] * a[5] * a[10] - a[0] * a[6] * a[9] - a[4] * a[1] * a[10] + a[4] * a[2] * a[9] + a[8] * a[1] * a[6] - a[8] * a[2] * a[5];
+				double det = a[0] * inv[0] + a[1] * inv[4] + a[2] * inv[8] + a[3] * inv[12];
+				Matrix4x4 m = new Matrix4x4();
+				if (det == 0.0 || double.IsNaN(det) || double.IsInfinity(det))
+					return m;
+				double invDet = 1.0 / det;
+				for (int i = 0; i < 16; i++)
+					m[i / 4, i % 4] = (float)(inv[i] * invDet);
+				return m;
+			}
+		}
+
+		/// <summary>point transformed by the full matrix, divided by the resulting w (for projections).</summary>
+		public Vector3 MultiplyPoint(Vector3 point) {
+			float x = m00 * point.x + m01 * point.y + m02 * point.z + m03;
+			float y = m10 * point.x + m11 * point.y + m12 * point.z + m13;
+			float z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
+			float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
+			w = 1f / w;
+			return new Vector3(x * w, y * w, z * w);
+		}
+
+		/// <summary>point transformed by the top three rows (rotation, scale and translation; no projection).</summary>
+		public Vector3 MultiplyPoint3x4(Vector3 point) {
+			return new Vector3(
+				m00 * point.x + m01 * point.y + m02 * point.z + m03,
+				m10 * point.x + m11 * point.y + m12 * point.z + m13,
+				m20 * point.x + m21 * point.y + m22 * point.z + m23);
+		}
+
+		/// <summary>A direction transformed by the upper-left 3x3 part (translation ignored).</summary>
+		public Vector3 MultiplyVector(Vector3 vector) {
+			return new Vector3(
+				m00 * vector.x + m01 * vector.y + m02 * vector.z,
+				m10 * vector.x + m11 * vector.y + m12 * vector.z,
+				m20 * vector.x + m21 * vector.y + m22 * vector.z);
+		}
+
+		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs) {
+			Matrix4x4 m = new Matrix4x4();
+			for (int r = 0; r < 4; r++) {
+				for (int c = 0; c < 4; c++) {
+					m[r, c] = lhs[r, 0] * rhs[0, c] + lhs[r, 1] * rhs[1, c] + lhs[r, 2] * rhs[2, c] + lhs[r, 3] * rhs[3, c];
+				}
+			}
+			return m;
+		}
+
+		public static Vector4 operator *(Matrix4x4 lhs, Vector4 vector) {
+			return new Vector4(
+				lhs.m00 * vector.x + lhs.m01 * vector.y + lhs.m02 * vector.z + lhs.m03 * vector.w,
+				lhs.m10 * vector.x + lhs.m11 * vector.y + lhs.m12 * vector.z + lhs.m13 * vector.w,
+				lhs.m20 * vector.x + lhs.m21 * vector.y + lhs.m22 * vector.z + lhs.m23 * vector.w,
+				lhs.m30 * vector.x + lhs.m31 * vector.y + lhs.m32 * vector.z + lhs.m33 * vector.w);
+		}
+
+		/// <summary>The four rows, one per line, values separated by tabs, five decimals.</summary>
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture,
+				"{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
+				m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Runs the start, the host program, as a user would: a fresh process with its own prefs file,
+	/// commands on standard input, and what it prints.
+	/// </summary>
+	public sealed class HostRun : IDisposable
+	{
+		public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+
+		public string Run (string commands, string scene = null) {
+			string hostDll = Path.Combine(AppContext.BaseDirectory, "host.dll");
+			var psi = new ProcessStartInfo("dotnet") {
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+				WorkingDirectory = AppContext.BaseDirectory,
+			};
+			psi.ArgumentList.Add(hostDll);
+			psi.ArgumentList.Add("--prefs");
+			psi.ArgumentList.Add(Prefs);
+			if (scene != null) { psi.ArgumentList.Add("--scene"); psi.ArgumentList.Add(scene); }
+			using (Process p = Process.Start(psi)) {
+				var err = p.StandardError.ReadToEndAsync();
+				p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+				p.StandardInput.Close();
+				string output = p.StandardOutput.ReadToEnd();
+				if (!p.WaitForExit(120000)) p.Kill();
+				return output + err.Result;
+			}
+		}
+
+		public void Dispose () { if (File.Exists(Prefs)) File.Delete(Prefs); }
+	}
+}
