@@ -2,6 +2,7 @@
 // project's components with the inspector values they read, and the uGUI events they wire.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -13,17 +14,14 @@ namespace Host
 		public const string Boot = "FirstCheck";
 		public const string Title = "TitleScreen";
 
-		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> {
-			{ Boot, BuildBoot },
-			{ Title, BuildTitle },
-		};
-
 		/// <summary>The build settings' scene list, in order (Application.loadedLevel indexes it).</summary>
 		public static readonly string[] Names = { Boot, Title, "MissionScreen", "HangarScreen", "LoadingScreen", "CreditsScreen", "InputScreen", "GameOver" };
 
+		/// <summary>Builds the scene with the method named Build + the scene's name (one a scene, in the Scenes*.cs files).</summary>
 		public static bool Build (string name) {
-			if (!builders.TryGetValue(name, out Action build)) return false;
-			build();
+			MethodInfo build = typeof(Scenes).GetMethod("Build" + name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, Type.EmptyTypes);
+			if (build == null) return false;
+			build.Invoke(null, null);
 			return true;
 		}
 
@@ -120,12 +118,12 @@ namespace Host
 
 		// ---- scenes ----
 
-		static void BuildBoot () {
+		static void BuildFirstCheck () {
 			MainCamera();
 			Add<FirstCheck>(Obj("FirstCheck"));
 		}
 
-		static void BuildTitle () {
+		static void BuildTitleScreen () {
 			MainCamera();
 			UISounds();
 			Music("menu");
