@@ -12,6 +12,9 @@ namespace Game.Tests
 	{
 		public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
 
+		/// <summary>Environment variables for the host process.</summary>
+		public readonly System.Collections.Generic.Dictionary<string, string> Env = new System.Collections.Generic.Dictionary<string, string>();
+
 		public string Run (string commands, string scene = null) {
 			string hostDll = Path.Combine(AppContext.BaseDirectory, "host.dll");
 			var psi = new ProcessStartInfo("dotnet") {
@@ -21,6 +24,7 @@ namespace Game.Tests
 				UseShellExecute = false,
 				WorkingDirectory = AppContext.BaseDirectory,
 			};
+			foreach (var e in Env) psi.Environment[e.Key] = e.Value;
 			psi.ArgumentList.Add(hostDll);
 			psi.ArgumentList.Add("--prefs");
 			psi.ArgumentList.Add(Prefs);
