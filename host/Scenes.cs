@@ -128,6 +128,7 @@ namespace Host
 			UISounds();
 			Music("menu");
 			FadeInOut fade = Fade(0.8f);
+			Add<GameInput>(Obj("GameInput"));
 
 			Transform canvas = Obj("Canvas").transform;
 			GameObject menu = Obj("Menu", canvas);
@@ -137,6 +138,10 @@ namespace Host
 			Btn("Options", menu.transform, "MENU_OPTIONS", title.OptionsBtn);
 			Btn("About", menu.transform, "MENU_ABOUT", title.AboutBtn);
 
+			title.chooseController = ChooseControls(canvas);
+			title.options = Options(canvas, title, fade);
+			title.about = AboutPage(canvas);
+
 			LogoScreen logo = Add<LogoScreen>(Obj("Logo"));
 			logo.hProp = 0.5f;
 			logo.duration = 2.5f;
@@ -144,6 +149,90 @@ namespace Host
 			logo.bg = Tex("logo-bg");
 			logo.fade = fade;
 			logo.title = title;
+		}
+
+		/// <summary>Touch or tilt for a new profile: a panel with its two buttons.</summary>
+		static ChooseControllerUI ChooseControls (Transform canvas) {
+			GameObject panel = Obj("ChooseController", canvas);
+			ChooseControllerUI choose = Add<ChooseControllerUI>(panel);
+			Label("Message", panel.transform, "PROF_CHOOSE_CTRL");
+			Btn("Touch", panel.transform, "OPT_TOUCH", choose.ChoosedTouch);
+			Btn("Tilt", panel.transform, "OPT_ACCEL", choose.ChoosedAccel);
+			return choose;
+		}
+
+		/// <summary>The options panel (btnGroup) with the language choice, the reset dialog and the tilt calibration.</summary>
+		static OptionScreen Options (Transform canvas, TitleScreen title, FadeInOut fade) {
+			OptionScreen opt = Add<OptionScreen>(Obj("OptionScreen"));
+			opt.titleScreen = title;
+			opt.fade = fade;
+			GameObject group = Obj("Options", canvas);
+			opt.btnGroup = group;
+			Transform g = group.transform;
+			opt.sndTgl = Tgl("Sound", g, "OPT_SOUND", opt.SoundToggle);
+			opt.mscTgl = Tgl("Music", g, "OPT_MUSIC", opt.MusicTottle);
+			opt.atmTgl = Tgl("Clouds", g, "OPT_CLOUDS", opt.AtmToggle);
+			opt.touchTgl = Tgl("Touch", g, "OPT_TOUCH", opt.TouchScreenTgl);
+			opt.accelTgl = Tgl("Tilt", g, "OPT_ACCEL", opt.AccelTgl);
+			opt.invtTgl = Tgl("Invert", g, "OPT_INVERT", opt.InvertControl);
+			opt.expCtrlTgl = Tgl("Advanced", g, "OPT_ADVANCED", opt.ToggleAdvControl);
+			opt.slider = Sld("Sensitivity", g, "OPT_SENSITIVITY", opt.SensibilityChanged);
+			Btn("Language", g, "OPT_LANGUAGE", opt.ChooseLang);
+			Btn("Reset", g, "OPT_RESET", opt.ConfirmReset);
+			Btn("Back", g, "MENU_BACK", opt.Back);
+
+			ChooseLanguage lang = Add<ChooseLanguage>(Obj("ChooseLanguage"));
+			lang.canvas = Obj("Languages", canvas);
+			Btn("English", lang.canvas.transform, null, lang.EngAct).GetComponentInChildren<Text>().text = "English";
+			Btn("Portugues", lang.canvas.transform, null, lang.PtAct).GetComponentInChildren<Text>().text = "Português";
+			Btn("Espanol", lang.canvas.transform, null, lang.EsAct).GetComponentInChildren<Text>().text = "Español";
+			opt.chooseLang = lang;
+
+			ConfirmDialog dialog = Add<ConfirmDialog>(Obj("ConfirmDialog"));
+			dialog.textPropSize = 0.04f;
+			dialog.backGround = Tex("dialog-bg");
+			dialog.bgProp = new Rect(20, 30, 60, 40);
+			dialog.msgProp = new Rect(25, 35, 50, 15);
+			dialog.yesProp = new Rect(25, 55, 20, 10);
+			dialog.noProp = new Rect(55, 55, 20, 10);
+			opt.confirmDiag = dialog;
+
+			AdjustAccelerometer adjust = Add<AdjustAccelerometer>(Obj("AdjustAccelerometer"));
+			adjust.areaTexture = Tex("calib-area");
+			adjust.textPropSize = 0.04f;
+			adjust.areaProp = new Rect(10, 10, 80, 80);
+			adjust.txtProp = new Rect(15, 15, 70, 20);
+			adjust.btnProp = new Rect(0, 45, 0, 25);
+			adjust.centerBtn = new TouchButton(new Rect(), Tex("calib-btn"), Tex("calib-btn-pressed")) { onActive = Tex("calib-btn-active") };
+			opt.adjustAccel = adjust;
+			return opt;
+		}
+
+		/// <summary>The about page (IMGUI) with a uGUI Back button that shows and hides with it.</summary>
+		static About AboutPage (Transform canvas) {
+			GameObject go = Obj("About", canvas);
+			About about = Add<About>(go);
+			about.URLsite = "https://www.airgame.example/";
+			about.URLfacebook = "https://www.facebook.com/airgame.example";
+			about.URLtwitter = "https://twitter.com/airgame_example";
+			about.URLyoutybe = "https://www.youtube.com/airgame_example";
+			about.bgArea = Tex("about-bg");
+			about.webIcon = Tex("icon-web");
+			about.facebook = Tex("icon-facebook");
+			about.twitter = Tex("icon-twitter");
+			about.youtube = Tex("icon-youtube");
+			about.logo = Tex("logo");
+			about.bgAreaProp = new Rect(5, 5, 90, 90);
+			about.logoProp = new Rect(0, 6, 0, 18);
+			about.textAreaProp = new Rect(10, 27, 80, 45);
+			about.linkBtnProp = new Rect(30, 88, 40, 6);
+			about.backProp = new Rect(2, 88, 15, 8);
+			about.btnProp = 0.1f;
+			about.spacing = 0.03f;
+			about.btnLinksH = 0.75f;
+			about.textFntProp = 0.06f;
+			Btn("Back", go.transform, "MENU_BACK", about.Back);
+			return about;
 		}
 	}
 }

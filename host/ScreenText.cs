@@ -13,6 +13,17 @@ namespace Host
 			foreach (GUIEntry e in GUIRecord.Entries) sb.AppendLine("gui " + e);
 			foreach (UIElementInfo e in UIToolkit.VisibleElements()) sb.AppendLine("sprite-ui " + e);
 			foreach (UIEntry e in UIRecord.List()) sb.AppendLine("ui " + e);
+			foreach (TextMesh t in TextMesh.All()) {
+				if (t.ShownBy(out Vector3 p) == null || string.IsNullOrWhiteSpace(t.text)) continue;
+				sb.AppendLine("text3d \"" + t.text.Replace("\n", "\\n") + "\" at " + p.x.ToString("0") + "," + (Screen.height - p.y).ToString("0"));
+			}
+			// The views drawn now (lowest depth first): where each sits on the screen and where it looks.
+			foreach (Camera c in Camera.allCameras) {
+				Rect r = c.pixelRect;
+				Vector3 e = c.transform.eulerAngles;
+				sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "camera {0} at {1:0},{2:0} size {3:0}x{4:0} fov {5:0} heading {6:0} pitch {7:0}",
+					c.name, r.x, Screen.height - r.y - r.height, r.width, r.height, c.fieldOfView, e.y, e.x > 180f ? e.x - 360f : e.x));
+			}
 			sb.AppendLine("==");
 			return sb.ToString();
 		}

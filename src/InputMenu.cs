@@ -94,8 +94,10 @@ public class InputMenu : MonoBehaviour {
 		StateKeeper.Instance.Sensitivity = GUILayout.HorizontalSlider(StateKeeper.Instance.Sensitivity, 0.01f, 1.0f, GUILayout.MinWidth(150), GUILayout.MinHeight(minHeight));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
-		if(GUILayout.Button("OK", GUILayout.MinWidth(minWidth), GUILayout.MinHeight(minHeight)))
+		if(GUILayout.Button("OK", GUILayout.MinWidth(minWidth), GUILayout.MinHeight(minHeight))) {
+			StateKeeper.Instance.Save();
 			Application.LoadLevel(StateKeeper.Instance.TitleScreenName);
+		}
 		GUILayout.EndHorizontal();
 		GUI.EndGroup();
 		// Clears the skin so other OnGUI scripts do not draw with it.

@@ -46,6 +46,12 @@ public class MusicController : MonoBehaviour
 		audio.Stop();
 	}
 
+	/// <summary>
+	/// By name from the older input screen (InputMenu).
+	/// </summary>
+	void MusicPlay() { Play(); }
+	void MusicStop() { Stop(); }
+
 	public void FadeTo(AudioClip clip) {
 		PlayClip(clip, true);
 	}

@@ -175,6 +175,7 @@ public class OptionScreen : MonoBehaviour
 	
 	public void AccelTgl(bool val) {
 		if(val) {
+			ConfirmAccel();
 			SetAccelerometer();
 			touchTgl.isOn = false;
 		}

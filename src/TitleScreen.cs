@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The title menu: uGUI buttons in the title scene. Show brings it up after the logo, StartGame
-/// on the way back from the mission select; Play, Options and About open their screens.
+/// on the way back from the mission select; a reload (language change) shows it at once, as the
+/// logo shows once a run. Play, Options and About open their screens.
 /// </summary>
 public class TitleScreen : MonoBehaviour
 {
@@ -18,7 +19,7 @@ public class TitleScreen : MonoBehaviour
 
 	void Awake() {
 		instance = this;
-		menu.SetActive(false);
+		menu.SetActive(!LogoScreen.firstShow);
 	}
 
 	void OnDestroy() {
