@@ -27,8 +27,8 @@ namespace Host
 
 		/// <summary>Sets up the engine stand-in and loads the first scene.</summary>
 		public static void Start (string prefs, string scene) {
-			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-US");
+			CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
 			Screen.width = 1024;
 			Screen.height = 768;
 			PlayerPrefs.FilePath = prefs;

@@ -15,7 +15,7 @@ namespace Host
 		public const string Title = "TitleScreen";
 
 		/// <summary>The build settings' scene list, in order (Application.loadedLevel indexes it).</summary>
-		public static readonly string[] Names = { Boot, Title, "MissionScreen", "HangarScreen", "LoadingScreen", "CreditsScreen", "InputScreen", "GameOver" };
+		public static readonly string[] Names = { Boot, Title, "MissionScreen", "HangarScreen", "LoadingScreen", "CreditsScreen", "InputScreen", "GameOver", "Mission1", "Mission2", "Mission3" };
 
 		/// <summary>Builds the scene with the method named Build + the scene's name (one a scene, in the Scenes*.cs files).</summary>
 		public static bool Build (string name) {

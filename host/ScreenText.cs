@@ -21,11 +21,14 @@ namespace Host
 			foreach (Camera c in Camera.allCameras) {
 				Rect r = c.pixelRect;
 				Vector3 e = c.transform.eulerAngles;
-				sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "camera {0} at {1:0},{2:0} size {3:0}x{4:0} fov {5:0} heading {6:0} pitch {7:0}",
-					c.name, r.x, Screen.height - r.y - r.height, r.width, r.height, c.fieldOfView, e.y, e.x > 180f ? e.x - 360f : e.x));
+				sb.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "camera {0} at {1:0},{2:0} size {3:0}x{4:0} fov {5:0} heading {6:0} pitch {7:0} local {8:0.#},{9:0.#},{10:0.#}",
+					c.name, r.x, Screen.height - r.y - r.height, r.width, r.height, c.fieldOfView, Mathf.RoundToInt(e.y) % 360, Mathf.RoundToInt(e.x > 180f ? e.x - 360f : e.x),
+					Tenths(c.transform.localPosition.x), Tenths(c.transform.localPosition.y), Tenths(c.transform.localPosition.z)));
 			}
 			sb.AppendLine("==");
 			return sb.ToString();
 		}
+
+		static float Tenths (float v) { return Mathf.Round(v * 10f) / 10f + 0f; }
 	}
 }

@@ -742,6 +742,7 @@ public class AirplaneStore : MonoBehaviour
 		{
 			Hangar.Instance.PlaneBrought(selectedIndx);
 			Player.Instance.Score -= (int)selected.price;
+			Player.Instance.Save();
 			AirplaneMenuSelection.Instance.AddCheckmark(selectedIndx);
 			UpdatePlayerMoney();
 			// Selected runs after the purchase is recorded, so the Selecting coroutine sees the

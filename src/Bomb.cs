@@ -26,6 +26,8 @@ public class Bomb : MissileController
 	public override void Starter(Transform target,MissileTrail trail,float speed)
 	{
 		missile.SetActive(true); 
+		// A pooled bomb starts each flight afresh.
+		exploded = follow = freeFall = false;
 		// Starts at 80% of launch speed; DropOut raises it by 20% when homing, to 96% of launch
 		// speed.
 		this.speed = speed*0.8f;

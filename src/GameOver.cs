@@ -48,7 +48,7 @@ public class GameOver : MonoBehaviour {
 			audio.Play();
 		}
 
-		showGameOver = !Player.Instance.currentMission.success;
+		showGameOver = Player.Instance.currentMission?.success != true;
 		
 		yield return new WaitForSeconds(1.5f);
 		waitForExit = true;

@@ -259,6 +259,7 @@ public class Hangar : MonoBehaviour {
     public void AddAmmo(CAmmoContainer[] ammo) {
         slots[slotIndex].AddAmmo(ammo);
 		slots[slotIndex].SaveAmmo();
+        Player.Instance.Save();
     }
 
 	/// <summary>

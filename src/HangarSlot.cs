@@ -95,6 +95,7 @@ public class HangarSlot {
 	}
 
     public void TakeOff() {
+        SaveAmmo();
         WeaponManager.Instance.LoadAmmo(weapons);
     }    
 

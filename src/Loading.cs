@@ -35,10 +35,9 @@ public class Loading : MonoBehaviour {
 		loadIconPos = RectUtility.PropToRect(loadIconPos);
 		// The icon is made square using its height.
 		loadIconPos.width = loadIconPos.height;
-		// Half of the far corner coordinates, not the rect centre unless the rect starts at the
-		// origin.
-		pivot.x = (loadIconPos.x + loadIconPos.width) * 0.5f;
-		pivot.y = (loadIconPos.y + loadIconPos.height) * 0.5f;
+		// The icon spins around the rect's centre.
+		pivot.x = loadIconPos.x + loadIconPos.width * 0.5f;
+		pivot.y = loadIconPos.y + loadIconPos.height * 0.5f;
 
 		textBg = UIManager.Instance.uiHangarEnd.addSprite("pilots_camera.png", 0, 0);
 		textBg.setSize(msgPos.width, msgPos.height);

@@ -82,7 +82,7 @@ public class MissionInfo : MonoBehaviour {
 				SetupCheckedButtons();
 			}
 			
-			progressTxt.text = mission.GetDifficult();
+			else progressTxt.text = mission.GetDifficult();
 			
 			// An extra mission whose prerequisites are not all at the top rank swaps the spot's
 			// tap for an unlock message and blinks it.

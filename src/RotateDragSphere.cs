@@ -141,7 +141,7 @@ public class RotateDragSphere : MonoBehaviour {
 		}
 		
 		if (rot.x < 305  && rot.x > 270) {
-			parentObj.rotation = Quaternion.Euler(Vector3.right * 304);
+			parentObj.rotation = Quaternion.Euler(Vector3.right * 305);
 		}
 	}
 	

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// On-screen stick for the touch pad control. A finger that comes down inside the region takes
-/// the stick; dragging it away from where it came down gives the deflection in VJRnormals, each
-/// axis -1..1 (x right, y up), reaching full at radius percent of the screen height. Lifting the
-/// finger, OnPause or disabling the component centres it again.
+/// On-screen stick for the touch pad control, its base at the centre of the region. A finger that
+/// comes down inside the region takes the stick; its offset from the base gives the deflection in
+/// VJRnormals, each axis -1..1 (x right, y up), reaching full at radius percent of the screen
+/// height. Lifting the finger, OnPause or disabling the component centres it again.
 /// </summary>
 public class VirtualJoystickRegion : MonoBehaviour {
 
@@ -15,8 +15,8 @@ public class VirtualJoystickRegion : MonoBehaviour {
 	// Stick throw in percent of the screen height.
 	public float radius = 10f;
 
-	// Drawn while the stick is held: the base around where the finger came down and the thumb
-	// under the finger. Boxes stand in for a missing texture.
+	// Drawn while the stick is in use: the base and the thumb at the deflection. Boxes stand in
+	// for a missing texture.
 	public Texture baseTex;
 	public Texture thumbTex;
 
@@ -33,11 +33,13 @@ public class VirtualJoystickRegion : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes the region and the stick throw in pixels from the current screen size.
+	/// Takes the region, the stick base and the stick throw in pixels from the current screen size.
 	/// </summary>
 	public void CalcLength () {
 		regionRct = RectUtility.PropToRect(region);
 		length = Mathf.Max(1f, radius * Screen.height * 0.01f);
+		// The base in touch coordinates, y up from the bottom.
+		origin = new Vector2(regionRct.center.x, Screen.height - regionRct.center.y);
 	}
 
 	void Update () {
@@ -52,7 +54,6 @@ public class VirtualJoystickRegion : MonoBehaviour {
 				Vector2 guiPos = new Vector2(touch.position.x, Screen.height - touch.position.y);
 				if (regionRct.Contains(guiPos)) {
 					fingerID = touch.fingerId;
-					origin = current = touch.position;
 				}
 			}
 			if (touch.fingerId != fingerID) continue;
@@ -96,7 +97,7 @@ public class VirtualJoystickRegion : MonoBehaviour {
 	}
 
 	void OnGUI () {
-		if (fingerID == -1) return;
+		if (paused) return;
 
 		Rect baseRct = new Rect(origin.x - length, Screen.height - origin.y - length, 2f * length, 2f * length);
 		Vector2 thumb = origin + VJRnormals * length;

@@ -12,6 +12,16 @@ namespace UnityEngine
 
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
+		// The project's layer collision matrix: pairs of layers whose colliders never touch in the step.
+		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+		public static void IgnoreLayerCollision (int layer1, int layer2, bool ignore = true) {
+			var key = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+			if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
+		}
+		public static bool GetIgnoreLayerCollision (int layer1, int layer2) {
+			return ignoredLayers.Contains(layer1 < layer2 ? (layer1, layer2) : (layer2, layer1));
+		}
+
 		/// <summary>Hooks the physics step into Engine.PhysicsStep; done by every new Rigidbody and Collider, safe to repeat.</summary>
 		public static void Install () {
 			Engine.PhysicsStep -= Simulate;
@@ -234,6 +244,7 @@ namespace UnityEngine
 					if (b == a || (b.body != null && (b.body == a.body || b.bodyIndex < i))) continue;
 					bool trigger = a.col.isTrigger || b.col.isTrigger;
 					if (!trigger && a.body.isKinematic && (b.body == null || b.body.isKinematic)) continue;
+					if (GetIgnoreLayerCollision(a.col.gameObject.layer, b.col.gameObject.layer)) continue;
 					if (!Touching(a, b)) continue;
 					var key = Key(a.col, b.col);
 					if (now.ContainsKey(key)) continue;
