@@ -5,7 +5,6 @@
 // their mission area.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host
 {
@@ -15,11 +14,11 @@ namespace Host
 
 		/// <summary>Mission1 (DESTROY): two targets past the hill, the boss among them; the other enemies further north.</summary>
 		static void PlaceDestroyMission () {
-			Transform player = MissionBasics(new Vector3(0f, 1500f, 3500f), new Vector3(8000f, 3000f, 14000f));
+			MissionBasics(new Vector3(0f, 1500f, 3500f), new Vector3(8000f, 3000f, 14000f));
 
-			GameObject bunker = EnemyBody("AmmoBunker", new Vector3(40f, 5f, 2500f), 180f, new Vector3(20f, 10f, 20f));
+			GameObject bunker = EnemyBody("AmmoBunker", new Vector3(200f, 5f, 2500f), 180f, new Vector3(20f, 10f, 20f));
 			Target(bunker, "Ammo Bunker", 100f, 800, false);
-			GameObject boss = EnemyBody("CommandPost", new Vector3(-40f, 10f, 3300f), 180f, new Vector3(40f, 20f, 40f));
+			GameObject boss = EnemyBody("CommandPost", new Vector3(-150f, 10f, 3800f), 180f, new Vector3(40f, 20f, 40f));
 			Target(boss, "Command Post", 200f, 2000, true);
 
 			Tank("Tank", new Vector3(0f, 0f, 4200f), 180f);
@@ -91,6 +90,10 @@ namespace Host
 				float startZ = 3000f;
 				float crossing = spawn[i] + (startZ - routeZ) / bomberSpeed;
 				float x = convoyStart.x + convoySpeed * crossing;
+				// The wave first, so it hides the bomber before the bomber wakes.
+				TimedPrecashedContainer wave = Add<TimedPrecashedContainer>(Obj("BomberWave" + (i + 1)));
+				wave.timeToSpwan = spawn[i];
+				wave.msg = Msg("M_WAVE" + (i + 1), AvtMessage.Icon.AWACS, true);
 				GameObject bomber = EnemyBody("Bomber" + (i + 1), new Vector3(x, 120f, startZ), 180f, new Vector3(30f, 6f, 20f));
 				bomber.AddComponent<Rigidbody>().isKinematic = true;
 				Add<DamageReceiver>(bomber).hitPoints = 60f;
@@ -111,10 +114,7 @@ namespace Host
 				drop.tagToTest = "DefendTarget";
 				drop.toggleOnce = new List<GameObject> { Bomb(convoy, new Vector3(0f, 100f, -6f)), Bomb(convoy, new Vector3(0f, 100f, 6f)) };
 
-				TimedPrecashedContainer wave = Add<TimedPrecashedContainer>(Obj("BomberWave" + (i + 1)));
-				wave.timeToSpwan = spawn[i];
 				wave.objects = new[] { bomber };
-				wave.msg = Msg("M_WAVE" + (i + 1), AvtMessage.Icon.AWACS, true);
 			}
 
 			Tank("Tank", new Vector3(0f, 0f, 1100f), 180f);
@@ -140,8 +140,8 @@ namespace Host
 
 		// ---- shared ----
 
-		/// <summary>The mission area (a trigger box) and the point enemy guns aim at (on the plane); the compass arrow turns with the plane. Returns the player.</summary>
-		static Transform MissionBasics (Vector3 areaCenter, Vector3 areaSize) {
+		/// <summary>The mission area (a trigger box) and the point enemy guns aim at (on the plane); the compass arrow turns with the plane.</summary>
+		static void MissionBasics (Vector3 areaCenter, Vector3 areaSize) {
 			Transform player = GameObject.Find("Player").transform;
 			GameObject aim = Obj("EnemyAimTarget", player);
 			aim.tag = "enemyAimTgt";
@@ -158,7 +158,6 @@ namespace Host
 			rules.timeToAlert = 5;
 			rules.alerts = new[] { Msg("PM_OUTSIDE", AvtMessage.Icon.AWACS, true), Msg("PM_OUTSIDE2", AvtMessage.Icon.AWACS, true) };
 			rules.missionAborted = Msg("PM_ABORTED", AvtMessage.Icon.AWACS, false);
-			return player;
 		}
 
 		static AvtMessage Msg (string tag, AvtMessage.Icon icon, bool warning) {

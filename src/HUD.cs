@@ -298,6 +298,7 @@ public class HUD : MonoBehaviour {
 		planeSprite.hidden = true;
 		targetDestroyed.hidden = true;
 		tgtDestTxt.hidden = true;
+		warningPair.Hide();
 		lifeText.hidden = true;
 		altitude.hidden = true;
 		speed.hidden = true;

@@ -78,6 +78,7 @@ public UnityEngine.UI.Slider sensSlider;
 		}
 	}
 	public void ToggleInvert(bool val) {
+		if(starting) return;
 		StateKeeper.Instance.invertY = val;
 		AudioHolder.Instance.Click();
 	}

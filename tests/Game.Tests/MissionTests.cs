@@ -1,0 +1,72 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Jobs 19, 20, 21, 23 and 24: enemies, mission rules, HUD and messages, pause, death, in the mission scenes.</summary>
+	public class MissionTests
+	{
+		// The missile button of the touch controls.
+		const string Fire = "tap 798 644";
+
+		static int Life (string screen) {
+			Match m = Regex.Match(screen, "sprite-ui text \"(\\d+)%\"");
+			Assert.True(m.Success, screen);
+			return int.Parse(m.Groups[1].Value);
+		}
+
+		static string Screen (string show) { return show.Substring(0, show.IndexOf("\n==")); }
+
+		[Fact]
+		public void TheTankAheadShootsThePlane () {
+			using (var host = new HostRun()) {
+				string[] shows = host.Run("wait 1; show; wait 3.5; show", "Mission2").Split("== screen:");
+				Assert.Equal(100, Life(shows[1]));
+				Assert.InRange(Life(shows[2]), 1, 95);
+			}
+		}
+
+		[Fact]
+		public void DestroyingTheTargetsCompletesTheMission () {
+			using (var host = new HostRun()) {
+				// The bunker on the hill first, then the ammo bunker, then two missiles at the boss.
+				string screen = host.Run("wait 1; " + Fire + "; wait 3.5; " + Fire + "; wait 3; " + Fire + "; wait 1; " + Fire + "; wait 13; show", "Mission1");
+				Assert.Contains("Mission clear", screen);
+				Assert.Contains("\"Enemies destroyed  3/10\"", screen);
+			}
+		}
+
+		[Fact]
+		public void RadioMessagesBossBarAndCompassShow () {
+			using (var host = new HostRun()) {
+				string screen = host.Run("wait 2.5; show", "Mission1");
+				Assert.Contains("sprite-ui sprite AWACS_ico.png", screen);
+				Assert.Contains("\"Ammo bunker and command post marked past\\nthe hill. Lock on and fire.\"", screen);
+				Assert.Contains("sprite-ui text \"Command Post\"", screen);
+				Assert.Matches("sprite-ui sprite compass.png .* rotated -\\d", screen);
+			}
+		}
+
+		[Fact]
+		public void EscapePausesAndQuitGoesToTheTitle () {
+			using (var host = new HostRun()) {
+				string output = host.Run("wait 1; key Escape; show; wait 2; show; click Canvas/PauseMenu/Quit; show; tap 358 460; wait 1", "Mission2");
+				string[] shows = output.Split("== screen:");
+				Assert.Contains("ui Button Canvas/PauseMenu/Resume", shows[1]);
+				Assert.Equal(Screen(shows[1]), Screen(shows[2]));
+				Assert.Contains("gui Label \"Are you sure you want to quit the mission?\"", shows[3]);
+				Assert.Contains("[scene] TitleScreen", shows[3]);
+			}
+		}
+
+		[Fact]
+		public void StayingUnderFireKillsThePlaneAndFailsTheMission () {
+			using (var host = new HostRun()) {
+				string[] shows = host.Run("wait 16; show; wait 10; show", "Mission2").Split("== screen:");
+				Assert.InRange(Life(shows[1]), 1, 40);
+				Assert.DoesNotContain("%\"", shows[2]);
+				Assert.Contains("gui Label \"Retry the mission?\"", shows[2]);
+			}
+		}
+	}
+}
