@@ -109,6 +109,18 @@ namespace Host
 			return music;
 		}
 
+		/// <summary>The yes/no dialog.</summary>
+		static ConfirmDialog Dialog () {
+			ConfirmDialog dialog = Add<ConfirmDialog>(Obj("ConfirmDialog"));
+			dialog.textPropSize = 0.04f;
+			dialog.backGround = Tex("dialog-bg");
+			dialog.bgProp = new Rect(20, 30, 60, 40);
+			dialog.msgProp = new Rect(25, 35, 50, 15);
+			dialog.yesProp = new Rect(25, 55, 20, 10);
+			dialog.noProp = new Rect(55, 55, 20, 10);
+			return dialog;
+		}
+
 		static FadeInOut Fade (float speed) {
 			FadeInOut fade = Add<FadeInOut>(Obj("Fade"));
 			fade.fadeOutTexture = Tex("black");
@@ -188,14 +200,7 @@ namespace Host
 			Btn("Espanol", lang.canvas.transform, null, lang.EsAct).GetComponentInChildren<Text>().text = "Español";
 			opt.chooseLang = lang;
 
-			ConfirmDialog dialog = Add<ConfirmDialog>(Obj("ConfirmDialog"));
-			dialog.textPropSize = 0.04f;
-			dialog.backGround = Tex("dialog-bg");
-			dialog.bgProp = new Rect(20, 30, 60, 40);
-			dialog.msgProp = new Rect(25, 35, 50, 15);
-			dialog.yesProp = new Rect(25, 55, 20, 10);
-			dialog.noProp = new Rect(55, 55, 20, 10);
-			opt.confirmDiag = dialog;
+			opt.confirmDiag = Dialog();
 
 			AdjustAccelerometer adjust = Add<AdjustAccelerometer>(Obj("AdjustAccelerometer"));
 			adjust.areaTexture = Tex("calib-area");

@@ -279,14 +279,7 @@ namespace Host
 			Btn("Back", o, "MENU_BACK", opt.Back);
 			game.inOptions = opt;
 
-			ConfirmDialog dialog = Add<ConfirmDialog>(Obj("ConfirmDialog"));
-			dialog.textPropSize = 0.04f;
-			dialog.backGround = Tex("dialog-bg");
-			dialog.bgProp = new Rect(20f, 30f, 60f, 40f);
-			dialog.msgProp = new Rect(25f, 35f, 50f, 15f);
-			dialog.yesProp = new Rect(25f, 55f, 20f, 10f);
-			dialog.noProp = new Rect(55f, 55f, 20f, 10f);
-			game.confirmDial = dialog;
+			game.confirmDial = Dialog();
 		}
 
 		// ---- the player ----

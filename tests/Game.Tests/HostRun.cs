@@ -39,6 +39,15 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>A free port on loopback, for a server the test starts.</summary>
+		public static int FreePort () {
+			var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
 		public void Dispose () { if (File.Exists(Prefs)) File.Delete(Prefs); }
 	}
 }

@@ -1,7 +1,5 @@
 using System.Globalization;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -21,17 +19,9 @@ namespace Game.Tests
 		/// <summary>The plane's damage debug key (F10) until it dies, then the failure until the retry dialog.</summary>
 		const string Die = "key F10; key F10; key F10; key F10; wait 6";
 
-		static int FreePort () {
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
-		}
-
 		[Fact]
 		public void SuccessAddsTheRewardSavesAndReportsFailureOffersRetry () {
-			int port = FreePort();
+			int port = HostRun.FreePort();
 			using (var server = new StatsServer.Server(port, null))
 			using (var host = new HostRun()) {
 				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + port;

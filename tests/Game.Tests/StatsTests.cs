@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace Game.Tests
@@ -7,17 +5,9 @@ namespace Game.Tests
 	/// <summary>Job 28: statistics reach the stats server stand-in.</summary>
 	public class StatsTests
 	{
-		static int FreePort () {
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
-		}
-
 		[Fact]
 		public void LoginArrivesWithTheCountryFromTheLookup () {
-			int port = FreePort();
+			int port = HostRun.FreePort();
 			using (var server = new StatsServer.Server(port, null))
 			using (var host = new HostRun()) {
 				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + port;
