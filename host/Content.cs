@@ -202,7 +202,7 @@ namespace Host
 			m.LocalizeStrings();
 		}
 
-		/// <summary>Adds "MissionManager" with its MissionPack and Campaign (Missions() and the tips file "Tips") to the scene; currentMission is the given one (e.g. the scene's own Mission), else Missions()[Player.nextMissionID] when it exists.</summary>
+		/// <summary>Adds "MissionManager" with its MissionPack and Campaign (Missions() and the tips file "Tips") to the scene; currentMission is the given one (a mission scene's own Mission).</summary>
 		public static MissionManager AddMissionManager (Mission current = null) {
 			GameObject go = new GameObject("MissionManager");
 			Campaign campaign = go.AddComponent<Campaign>();
@@ -212,8 +212,7 @@ namespace Host
 			pack.vanillaCampaign = campaign;
 			MissionManager mm = go.AddComponent<MissionManager>();
 			mm.pack = pack;
-			int next = Player.Instance.nextMissionID;
-			mm.currentMission = current != null ? current : next >= 0 && next < missions.Length ? missions[next] : missions[0];
+			mm.currentMission = current;
 			return mm;
 		}
 	}
