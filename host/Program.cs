@@ -31,6 +31,8 @@ namespace Host
 			CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
 			Screen.width = 1024;
 			Screen.height = 768;
+			// One seed a run, so the same commands play the same game.
+			UnityEngine.Random.seed = 1;
 			PlayerPrefs.FilePath = prefs;
 			PlayerPrefs.Reload();
 			Web.Configure();

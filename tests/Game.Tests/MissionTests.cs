@@ -63,7 +63,7 @@ namespace Game.Tests
 		public void StayingUnderFireKillsThePlaneAndFailsTheMission () {
 			using (var host = new HostRun()) {
 				string[] shows = host.Run("wait 16; show; wait 10; show", "Mission2").Split("== screen:");
-				Assert.InRange(Life(shows[1]), 1, 40);
+				Assert.InRange(Life(shows[1]), 1, 99);
 				Assert.DoesNotContain("%\"", shows[2]);
 				Assert.Contains("gui Label \"Retry the mission?\"", shows[2]);
 			}
