@@ -33,18 +33,18 @@ namespace Host
 
 		// ---- airplanes ----
 
-		/// <summary>The airplane prefabs (assets), index = Airplane.id: 0 "Hawk" free, 1 "Viper" to buy (needs mission 0), 2 "Condor" not available in this version (shows the promo).</summary>
+		/// <summary>The airplane prefabs (assets), index = Airplane.id: 0 "Hawk" free, 1 "Condor" not available in this version (shows the promo), 2 "Viper" to buy (needs mission 0; NewContentController announces only planes from 2 on).</summary>
 		public static GameObject[] Airplanes () {
 			if (airplanes == null) airplanes = new[] {
 				Plane(0, "Hawk", Airplane.Generation.FIRST, true, 0f, 35f, 250f, 500f, 100f, new[] { 10, 4, 6, 4, 20 }),
-				Plane(1, "Viper", Airplane.Generation.SECOND, true, 15000f, 50f, 300f, 650f, 150f, new[] { 16, 8, 10, 8, 30 }),
-				Plane(2, "Condor", Airplane.Generation.THIRD, false, 40000f, 60f, 340f, 750f, 200f, new[] { 20, 10, 12, 10, 40 }),
+				Plane(1, "Condor", Airplane.Generation.THIRD, false, 40000f, 60f, 340f, 750f, 200f, new[] { 20, 10, 12, 10, 40 }),
+				Plane(2, "Viper", Airplane.Generation.SECOND, true, 15000f, 50f, 300f, 650f, 150f, new[] { 16, 8, 10, 8, 30 }),
 			};
 			return airplanes;
 		}
 
 		/// <summary>Mission prerequisites of each airplane (the pack's PlaneContainer.requisites), by airplane id.</summary>
-		public static int[] PlaneRequisites (int id) { return id == 1 ? new[] { 0 } : new int[0]; }
+		public static int[] PlaneRequisites (int id) { return id == 2 ? new[] { 0 } : new int[0]; }
 
 		static GameObject Plane (int id, string name, Airplane.Generation gen, bool available, float price,
 		                         float agility, float speed, float boost, float defense, int[] ammoLimit) {

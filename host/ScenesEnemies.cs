@@ -121,6 +121,7 @@ namespace Host
 
 			// Enemy air defence north of the start: guided missiles while the player stays inside.
 			GameObject sam = Obj("AirDefenceZone");
+			sam.layer = zoneLayer;
 			sam.transform.position = new Vector3(0f, 800f, 4500f);
 			BoxCollider samZone = Add<BoxCollider>(sam);
 			samZone.isTrigger = true;
@@ -149,6 +150,7 @@ namespace Host
 			arrow.SetParent(player, false);
 
 			GameObject area = Obj("MissionArea");
+			area.layer = zoneLayer;
 			area.transform.position = areaCenter;
 			BoxCollider box = Add<BoxCollider>(area);
 			box.isTrigger = true;
@@ -299,6 +301,7 @@ namespace Host
 			rail.localRotation = Quaternion.Euler(-60f, 0f, 0f);
 
 			GameObject range = Obj("SamRange", site.transform);
+			range.layer = zoneLayer;
 			BoxCollider zone = Add<BoxCollider>(range);
 			zone.isTrigger = true;
 			zone.size = new Vector3(2400f, 2000f, 2400f);

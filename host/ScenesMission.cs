@@ -18,7 +18,7 @@ namespace Host
 
 		// The project's layers (named on first use) and its layer collision matrix: nobody's shots
 		// touch their own side.
-		static int playerLayer, playerAmmoLayer, enemyLayer, enemyAmmoLayer, terrainLayer;
+		static int playerLayer, playerAmmoLayer, enemyLayer, enemyAmmoLayer, terrainLayer, zoneLayer;
 
 		static int Layer (string name) {
 			int l = LayerMask.NameToLayer(name);
@@ -38,6 +38,10 @@ namespace Host
 			Physics.IgnoreLayerCollision(playerLayer, playerAmmoLayer);
 			Physics.IgnoreLayerCollision(enemyLayer, enemyAmmoLayer);
 			Physics.IgnoreLayerCollision(0, enemyAmmoLayer);
+			// The mission's zones (area, air defence) are for the planes, not for what they fire.
+			zoneLayer = Layer("Zones");
+			Physics.IgnoreLayerCollision(zoneLayer, playerAmmoLayer);
+			Physics.IgnoreLayerCollision(zoneLayer, enemyAmmoLayer);
 			// The airplane prefabs fly on the player's layer.
 			foreach (GameObject plane in Content.Airplanes()) SetLayer(plane, playerLayer);
 		}

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine's legacy animation: Animation, AnimationState, AnimationClip (clips play for their length in game time; nothing moves).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -19,6 +20,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>The playback of one clip in an Animation.</summary>
+	[Serializable]
 	public sealed class AnimationState
 	{
 		readonly Animation anim;

@@ -228,8 +228,6 @@ namespace UnityEngine
 		static void CopyFields (Component src, Component dst, Dictionary<Object, Object> map) {
 			for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly && f.FieldType.IsGenericType) continue;
-					if (f.IsInitOnly && !f.IsPublic) { /* engine-side readonly state */ }
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			}
@@ -246,13 +244,18 @@ namespace UnityEngine
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(arr.GetValue(i), map, depth + 1), i);
 				return copy;
 			}
+			if (v is IDictionary dict && t.IsGenericType) {
+				IDictionary copy = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in dict) copy[e.Key] = CopyValue(e.Value, map, depth + 1);
+				return copy;
+			}
 			if (v is IList list && t.IsGenericType) {
 				IList copy = (IList)Activator.CreateInstance(t);
 				foreach (object e in list) copy.Add(CopyValue(e, map, depth + 1));
 				return copy;
 			}
 			if (t.IsSerializable && !(v is IEnumerable)) {
-				object copy = Activator.CreateInstance(t, true);
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
 					foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));

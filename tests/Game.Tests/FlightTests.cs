@@ -52,6 +52,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASpentWeaponIsSkippedAndAShotInTheCooldownIsRefused () {
+			using (var host = new HostRun()) {
+				// Previous from the missile: the rockets (0.2 s cooldown); the second tap comes 0.1 s after the first.
+				const string Rocket = Fire + "; wait 0.3";
+				string[] shows = host.Run("wait 0.5; tap 691 667; " + Fire + "; " + Fire + "; show; wait 0.3; " + Rocket + "; " + Rocket + "; " + Rocket + "; " + Rocket + "; show; "
+					+ "tap 691 590; tap 691 667; show; tap 691 590; show", "Mission1").Split("== screen:");
+				Assert.Contains("sprite-ui button UnguidedRocketsHUDicon.png", shows[1]);
+				Assert.Contains("sprite-ui text \"04\"", shows[1]);
+				Assert.Contains("sprite-ui text \"00\"", shows[2]);
+				// Out of rockets: next gives the missile, previous from it skips the rockets to the AGM and next skips them back.
+				Assert.Contains("sprite-ui button AGM-65.png", shows[3]);
+				Assert.Contains("sprite-ui button Guided_Missiles.png", shows[4]);
+			}
+		}
+
+		[Fact]
+		public void APooledBombDroppedAgainStillExplodesAndDamages () {
+			using (var host = new HostRun()) {
+				// Q refills every weapon to 20; five bombs fill the pool's five, the sixth (the first one back) goes off just short of the bunker, before the plane reaches it.
+				const string Bomb = Fire + "; wait 1";
+				string screen = host.Run("key Q; tap 691 590; tap 691 590; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Fire + "; show", "Mission1");
+				Assert.Contains("sprite-ui text \"14\"", screen);
+				Assert.Contains("sprite-ui text \"Target destroyed\"", screen);
+				Assert.Contains("\"100%\"", screen);
+			}
+		}
+
+		[Fact]
 		public void CameraButtonCyclesTheViewsRememberedAndHitsShakeIt () {
 			using (var host = new HostRun()) {
 				string[] shows = host.Run("wait 0.5; " + Camera + "; show; " + Camera + "; show; key Escape; click Canvas/PauseMenu/Options; click Canvas/InGameOptions/Back", "Mission1").Split("== screen:");

@@ -61,7 +61,7 @@ namespace Game.Tests
 		public void AirplaneStoreShowsLockedAndPromoRefusesShortMoneyAndBuysForGood () {
 			using (var host = new HostRun()) {
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:10000\n");
-				string output = host.Run(ToHangar + "; tap 547 645; wait 1.5; show; tap 512 384; wait 1; tap 695 645; wait 1; show; click AdCanvas/GetIt", "TitleScreen");
+				string output = host.Run(ToHangar + "; tap 695 645; wait 1.5; show; tap 512 384; wait 1; tap 547 645; wait 1; show; click AdCanvas/GetIt", "TitleScreen");
 				string[] shows = Shows(output);
 				Assert.Contains("\"Airplane locked\"", shows[1]);
 				Assert.Contains("Viper is unlocked by\\ncompleting these missions:\\n\\n\\n\\nOperation Iron Valley", shows[1]);
@@ -70,7 +70,7 @@ namespace Game.Tests
 
 				// With the first mission done the Viper is open: 15000 is more than the 10000 there is.
 				File.AppendAllText(host.Prefs, "0mcomp0=i:1\n");
-				output = host.Run(ToHangar + "; tap 547 645; wait 2; show; click StoreCanvas/Buy; wait 1; show", "TitleScreen");
+				output = host.Run(ToHangar + "; tap 695 645; wait 2; show; click StoreCanvas/Buy; wait 1; show", "TitleScreen");
 				shows = Shows(output);
 				Assert.Contains("\"Viper\\nMach 1.86\\n300\\n50\\n150\\n14\"", shows[1]);
 				Assert.Contains("\"Price:\\n$15,000.00\"", shows[1]);
@@ -78,10 +78,10 @@ namespace Game.Tests
 				Assert.Contains("ui Button StoreCanvas/Buy", shows[2]);
 
 				File.WriteAllText(host.Prefs, File.ReadAllText(host.Prefs).Replace("0score=i:10000", "0score=i:20000"));
-				output = host.Run(ToHangar + "; tap 547 645; wait 2; click StoreCanvas/Buy; wait 2; show", "TitleScreen");
+				output = host.Run(ToHangar + "; tap 695 645; wait 2; click StoreCanvas/Buy; wait 2; show", "TitleScreen");
 				Assert.Contains("\"$5,000.00\"", Shows(output)[1]);
 				// After a restart the Viper is owned and the money stays spent.
-				output = host.Run(ToHangar + "; tap 547 645; wait 2; show", "TitleScreen");
+				output = host.Run(ToHangar + "; tap 695 645; wait 2; show", "TitleScreen");
 				Assert.Contains("\"Viper\\nMach 1.86", Shows(output)[1]);
 				Assert.Contains("\"$5,000.00\"", Shows(output)[1]);
 				Assert.Contains("ui Button StoreCanvas/Select", Shows(output)[1]);

@@ -26,7 +26,7 @@ namespace Game.Tests
 			using (var host = new HostRun()) {
 				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + port;
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:1000\n");
-				string[] shows = host.Run(ToHangar + "; " + TakeOff + "; " + WinMission1 + "; wait 3; tap 512 384; wait 1; tap 512 384; wait 1").Split("== screen:");
+				string[] shows = host.Run(ToHangar + "; " + TakeOff + "; " + WinMission1 + "; wait 3; tap 512 384; wait 1; tap 512 384; wait 1; tap 512 384; wait 1").Split("== screen:");
 				Assert.Contains("\"Operation Iron Valley\\n\\nMission clear\"", shows[3]);
 				Assert.Contains("\"Enemies destroyed  3/10\"", shows[3]);
 				Assert.Matches("\"Reward\" at [^\\n]*\\nsprite-ui text \"\\$5,000.00\"", shows[3]);
@@ -48,21 +48,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void UnlockedMissionShowsOnceAndTheFinalMissionPlaysTheEnding () {
+		public void UnlockedPlaneAndMissionShowOnceAndTheFinalMissionPlaysTheEnding () {
 			using (var host = new HostRun()) {
-				string[] shows = host.Run(WinMission1 + "; wait 3; show; tap 512 384; wait 1; show; tap 512 384; wait 3; show; tap 668 480; wait 2; tap 459 428; wait 2", "Mission1").Split("== screen:");
-				Assert.Contains("sprite-ui text \"New mission unlocked\"", shows[2]);
-				Assert.Contains("sprite-ui text \"Convoy Shield\"", shows[2]);
-				Assert.DoesNotContain("Mission clear", shows[2]);
-				Assert.Contains("sprite-ui text \"Touch to continue\"", shows[3]);
-				Assert.DoesNotContain("New mission unlocked", shows[3]);
-				Assert.Contains("text3d \"Medium\" at 668,480", shows[4]);
-				Assert.Contains("[scene] HangarScreen", shows[4]);
+				string[] shows = host.Run(WinMission1 + "; wait 3; show; tap 512 384; wait 1; show; tap 512 384; wait 1; show; tap 512 384; wait 3; show; tap 668 480; wait 2; tap 459 428; wait 2", "Mission1").Split("== screen:");
+				// The plane first, then the mission, then the results.
+				Assert.Contains("sprite-ui text \"New airplane unlocked\"", shows[2]);
+				Assert.Contains("sprite-ui text \"Viper\"", shows[2]);
+				Assert.DoesNotContain("New mission unlocked", shows[2]);
+				Assert.Contains("sprite-ui text \"New mission unlocked\"", shows[3]);
+				Assert.Contains("sprite-ui text \"Convoy Shield\"", shows[3]);
+				Assert.DoesNotContain("Mission clear", shows[3]);
+				Assert.Contains("sprite-ui text \"Touch to continue\"", shows[4]);
+				Assert.DoesNotContain("New mission unlocked", shows[4]);
+				Assert.Contains("text3d \"Medium\" at 668,480", shows[5]);
+				Assert.Contains("[scene] HangarScreen", shows[5]);
 
-				// Once only: the next time the results go on without it.
+				// Once only: the next time the results go on without them.
 				shows = host.Run(WinMission1 + "; wait 3; show", "Mission1").Split("== screen:");
 				Assert.Contains("sprite-ui text \"Touch to continue\"", shows[2]);
 				Assert.DoesNotContain("New mission unlocked", shows[2]);
+				Assert.DoesNotContain("New airplane unlocked", shows[2]);
 
 				// The DEFEND mission (the last of the campaign): circling while the bombers fall to their
 				// debug key, the convoy arrives; the ending plays before the results and is saved.
