@@ -70,12 +70,16 @@ namespace Game.Tests
 		[Fact]
 		public void APooledBombDroppedAgainStillExplodesAndDamages () {
 			using (var host = new HostRun()) {
-				// Q refills every weapon to 20; five bombs fill the pool's five, the sixth (the first one back) goes off just short of the bunker, before the plane reaches it.
+				// Q refills every weapon to 20. Five bombs, dropped low in a right-hand circle, fall on open ground and go back
+				// to the pool's five; rolled out north and pulled up a little, the sixth (the first one back) homes on the bunker.
 				const string Bomb = Fire + "; wait 1";
-				string screen = host.Run("key Q; tap 691 590; tap 691 590; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Fire + "; show", "Mission1");
-				Assert.Contains("sprite-ui text \"14\"", screen);
-				Assert.Contains("sprite-ui text \"Target destroyed\"", screen);
-				Assert.Contains("\"100%\"", screen);
+				string[] shows = host.Run("key Q; tap 691 590; tap 691 590; " + StickRight + "; wait 0.5; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb + "; " + Bomb
+					+ "; wait 3.8; release; wait 0.5; hold 205 565; wait 0.5; release; wait 0.5; show; " + Fire + "; wait 5.5; show", "Mission1").Split("== screen:");
+				Assert.Contains("sprite-ui text \"15\"", shows[1]);
+				Assert.DoesNotContain("Target destroyed", shows[1]);
+				Assert.Contains("sprite-ui text \"14\"", shows[2]);
+				Assert.Contains("sprite-ui text \"Target destroyed\"", shows[2]);
+				Assert.Contains("\"100%\"", shows[2]);
 			}
 		}
 
