@@ -37,13 +37,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void RadioMessagesBossBarAndCompassShow () {
+		public void RadioMessagesBossBarCompassAndComboShow () {
 			using (var host = new HostRun()) {
 				string screen = host.Run("wait 2.5; show", "Mission1");
 				Assert.Contains("sprite-ui sprite AWACS_ico.png", screen);
 				Assert.Contains("\"Ammo bunker and command post marked past\\nthe hill. Lock on and fire.\"", screen);
 				Assert.Contains("sprite-ui text \"Command Post\"", screen);
 				Assert.Matches("sprite-ui sprite compass.png .* rotated -\\d", screen);
+
+				// The multi missile downs three targets in a row: the score pop-up counts the combo.
+				screen = host.Run("tap 691 590; wait 1; " + Fire + "; wait 5.2; show", "Mission1");
+				Assert.Contains("sprite-ui text \"+ $1,600.00 3X\"", screen);
 			}
 		}
 
