@@ -37,13 +37,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void RadioMessagesBossBarCompassAndComboShow () {
+		public void RadioMessagesBossBarCompassComboAndMinimapShow () {
 			using (var host = new HostRun()) {
 				string screen = host.Run("wait 2.5; show", "Mission1");
 				Assert.Contains("sprite-ui sprite AWACS_ico.png", screen);
 				Assert.Contains("\"Ammo bunker and command post marked past\\nthe hill. Lock on and fire.\"", screen);
 				Assert.Contains("sprite-ui text \"Command Post\"", screen);
 				Assert.Matches("sprite-ui sprite compass.png .* rotated -\\d", screen);
+
+				// The radar button opens the minimap in its place.
+				screen = host.Run("wait 1; tap 921 94; show", "Mission1");
+				Assert.Contains("camera MinimapCamera", screen);
+				Assert.DoesNotContain("camera RadarCamera", screen);
 
 				// The multi missile downs three targets in a row: the score pop-up counts the combo.
 				screen = host.Run("tap 691 590; wait 1; " + Fire + "; wait 5.2; show", "Mission1");
