@@ -121,6 +121,18 @@ namespace Host
 			return dialog;
 		}
 
+		/// <summary>The tilt calibration screen.</summary>
+		static AdjustAccelerometer Calibration () {
+			AdjustAccelerometer adjust = Add<AdjustAccelerometer>(Obj("AdjustAccelerometer"));
+			adjust.areaTexture = Tex("calib-area");
+			adjust.textPropSize = 0.04f;
+			adjust.areaProp = new Rect(10, 10, 80, 80);
+			adjust.txtProp = new Rect(15, 15, 70, 20);
+			adjust.btnProp = new Rect(0, 45, 0, 25);
+			adjust.centerBtn = new TouchButton(new Rect(), Tex("calib-btn"), Tex("calib-btn-pressed")) { onActive = Tex("calib-btn-active") };
+			return adjust;
+		}
+
 		static FadeInOut Fade (float speed) {
 			FadeInOut fade = Add<FadeInOut>(Obj("Fade"));
 			fade.fadeOutTexture = Tex("black");
@@ -202,14 +214,7 @@ namespace Host
 
 			opt.confirmDiag = Dialog();
 
-			AdjustAccelerometer adjust = Add<AdjustAccelerometer>(Obj("AdjustAccelerometer"));
-			adjust.areaTexture = Tex("calib-area");
-			adjust.textPropSize = 0.04f;
-			adjust.areaProp = new Rect(10, 10, 80, 80);
-			adjust.txtProp = new Rect(15, 15, 70, 20);
-			adjust.btnProp = new Rect(0, 45, 0, 25);
-			adjust.centerBtn = new TouchButton(new Rect(), Tex("calib-btn"), Tex("calib-btn-pressed")) { onActive = Tex("calib-btn-active") };
-			opt.adjustAccel = adjust;
+			opt.adjustAccel = Calibration();
 			return opt;
 		}
 

@@ -260,13 +260,7 @@ namespace Host
 			Btn("Quit", menu.canvasMenu.transform, "MENU_QUIT", menu.Quit);
 			game.inGameMenu = menu;
 
-			AdjustAccelerometer adjust = Add<AdjustAccelerometer>(Obj("AdjustAccelerometer"));
-			adjust.areaTexture = Tex("calib-area");
-			adjust.textPropSize = 0.04f;
-			adjust.areaProp = new Rect(10f, 10f, 80f, 80f);
-			adjust.txtProp = new Rect(15f, 15f, 70f, 20f);
-			adjust.btnProp = new Rect(0f, 45f, 0f, 25f);
-			adjust.centerBtn = new TouchButton(new Rect(), Tex("calib-btn"), Tex("calib-btn-pressed")) { onActive = Tex("calib-btn-active") };
+			AdjustAccelerometer adjust = Calibration();
 			game.adjustAccel = adjust;
 
 			InGameOptions opt = Add<InGameOptions>(Obj("InGameOptions"));
