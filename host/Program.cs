@@ -65,6 +65,7 @@ namespace Host
 					case "wait": Wait(F(p[1])); break;
 					case "tap": InputFeed.Tap(F(p[1]), F(p[2])); Wait(Time.frameDelta * 3); break;
 					case "hold": InputFeed.Hold(F(p[1]), F(p[2])); Wait(Time.frameDelta); break;
+					case "move": InputFeed.Move(F(p[1]), F(p[2])); Wait(Time.frameDelta); break;
 					case "release": InputFeed.Release(); Wait(Time.frameDelta); break;
 					case "key": InputFeed.Key(p[1]); Wait(Time.frameDelta * 2); break;
 					case "axis": InputFeed.SetAxis(p[1], F(p[2])); break;

@@ -72,6 +72,12 @@ namespace Host
 			return t;
 		}
 
+		/// <summary>Puts the toggles in one ToggleGroup (on their parent), as the scene would.</summary>
+		static void Group (params Toggle[] toggles) {
+			ToggleGroup group = Add<ToggleGroup>(toggles[0].transform.parent.gameObject);
+			foreach (Toggle t in toggles) t.group = group;
+		}
+
 		static Slider Sld (string name, Transform parent, string strTag, UnityAction<float> onChange) {
 			GameObject go = Obj(name, parent);
 			Slider s = Add<Slider>(go);
@@ -198,6 +204,7 @@ namespace Host
 			opt.atmTgl = Tgl("Clouds", g, "OPT_CLOUDS", opt.AtmToggle);
 			opt.touchTgl = Tgl("Touch", g, "OPT_TOUCH", opt.TouchScreenTgl);
 			opt.accelTgl = Tgl("Tilt", g, "OPT_ACCEL", opt.AccelTgl);
+			Group(opt.touchTgl, opt.accelTgl);
 			opt.invtTgl = Tgl("Invert", g, "OPT_INVERT", opt.InvertControl);
 			opt.expCtrlTgl = Tgl("Advanced", g, "OPT_ADVANCED", opt.ToggleAdvControl);
 			opt.slider = Sld("Sensitivity", g, "OPT_SENSITIVITY", opt.SensibilityChanged);

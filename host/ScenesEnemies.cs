@@ -2,7 +2,7 @@
 // holds what the scripts offer: a bunker target and a boss with its life bar, a tank, a path
 // vehicle, a timed wave, a proximity group and a SAM site; the DEFEND mission (Mission2) holds the
 // convoy to escort, its bombers, the timer, a tank by the start and an air-defence zone. Both have
-// their mission area.
+// their mission area; the extra mission (Mission3) has its timer.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -58,7 +58,6 @@ namespace Host
 		/// <summary>Mission2 (DEFEND): the convoy heading east to the front, two bomber waves after it, the timer; a tank by the start and an air-defence zone to the north.</summary>
 		static void PlaceDefendMission () {
 			MissionBasics(new Vector3(0f, 1500f, 2000f), new Vector3(9000f, 3000f, 11000f));
-			Mission mission = GameObject.Find("Mission").GetComponent<Mission>();
 
 			const float convoySpeed = 12f, bomberSpeed = 80f, routeZ = 600f;
 			Vector3 convoyStart = new Vector3(300f, 2f, routeZ);
@@ -78,10 +77,7 @@ namespace Host
 			convoyPath.dontChangeY = true;
 			convoyPath.callbackAtArrival = GameObject.Find("MissionManager");
 
-			TimeCountDown timer = Add<TimeCountDown>(Obj("TimeCountDown"));
-			timer.minutes = 3;
-			timer.seconds = 0;
-			timer.mission = mission;
+			Timer(3);
 
 			// Each bomber flies south across the route where the convoy is when it gets there and
 			// drops its two bombs (hidden over the convoy) when the convoy passes under it.
@@ -105,7 +101,7 @@ namespace Host
 				Follow(bomber, bomberSpeed, false, Path("BomberPath" + (i + 1), new Vector3(x, 120f, -3000f)));
 
 				GameObject release = Obj("BombRelease", bomber.transform);
-				release.layer = enemyLayer;
+				release.layer = zoneLayer;
 				BoxCollider zone = Add<BoxCollider>(release);
 				zone.isTrigger = true;
 				zone.size = new Vector3(60f, 240f, 60f);
@@ -160,6 +156,14 @@ namespace Host
 			rules.timeToAlert = 5;
 			rules.alerts = new[] { Msg("PM_OUTSIDE", AvtMessage.Icon.AWACS, true), Msg("PM_OUTSIDE2", AvtMessage.Icon.AWACS, true) };
 			rules.missionAborted = Msg("PM_ABORTED", AvtMessage.Icon.AWACS, false);
+		}
+
+		/// <summary>The mission's timer: it fails the scene's mission when it runs out.</summary>
+		static void Timer (int minutes) {
+			TimeCountDown timer = Add<TimeCountDown>(Obj("TimeCountDown"));
+			timer.minutes = minutes;
+			timer.seconds = 0;
+			timer.mission = GameObject.Find("Mission").GetComponent<Mission>();
 		}
 
 		static AvtMessage Msg (string tag, AvtMessage.Icon icon, bool warning) {

@@ -11,7 +11,7 @@ namespace Host
 	{
 		static void BuildMission1 () { MissionScene(0); PlaceTestEnemy(); PlaceDestroyMission(); }
 		static void BuildMission2 () { MissionScene(1); PlaceDefendMission(); }
-		static void BuildMission3 () { MissionScene(2); PlaceTestEnemy(); }
+		static void BuildMission3 () { MissionScene(2); PlaceTestEnemy(); Timer(1); }
 
 		/// <summary>Where the player starts: low over the ground, heading north (+z).</summary>
 		static readonly Vector3 PlayerStart = new Vector3(0f, 45f, 0f);
@@ -269,6 +269,7 @@ namespace Host
 			opt.adjustAccel = adjust;
 			opt.tchTgl = Tgl("Touch", o, "OPT_TOUCH", opt.ToggleTouch);
 			opt.accTgl = Tgl("Tilt", o, "OPT_ACCEL", opt.ToggleAccel);
+			Group(opt.tchTgl, opt.accTgl);
 			opt.accelTxt = opt.accTgl.GetComponentInChildren<Text>();
 			opt.advTgl = Tgl("Advanced", o, "OPT_ADVANCED", opt.ToggleAdv);
 			opt.invTgl = Tgl("Invert", o, "OPT_INVERT", opt.ToggleInvert);

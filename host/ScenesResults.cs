@@ -128,6 +128,11 @@ namespace Host
 		// ---- the older version's game over (opened on its own: --scene GameOver) ----
 
 		static void BuildGameOver () {
+			// Opened with no mission behind it: the profile loaded and a mission begun, as before a mission scene.
+			if (Player.Instance.currentMission == null) {
+				Player.Instance.LoadStatus();
+				Player.Instance.NewMission();
+			}
 			MainCamera();
 			GameObject go = Obj("GameOver");
 			AudioSource stamp = Add<AudioSource>(go);

@@ -136,6 +136,8 @@ public class GameInput : MonoBehaviour
 		
 		fire = new GameAction();
 		fire.onEnter = AirplaneCombat.Instance.Shoot;
+		// Release updates the ammo count on the screen, as the touch button does.
+		fire.onExit = ScreenInput.Instance.SetAmmoText;
 		fire.btnName = "Missile";
 		
 		prevWeapon = new GameAction();

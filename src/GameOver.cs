@@ -48,7 +48,7 @@ public class GameOver : MonoBehaviour {
 			audio.Play();
 		}
 
-		showGameOver = Player.Instance.currentMission?.success != true;
+		showGameOver = !Player.Instance.currentMission.success;
 		
 		yield return new WaitForSeconds(1.5f);
 		waitForExit = true;

@@ -16,7 +16,7 @@ public class GameOverScreen : MonoBehaviour
         texToShow = lost.gameOverTex;
         audio.clip = lost.gameOverSound;
 
-        if (Player.Instance.currentMission?.success == true) {
+        if (Player.Instance.currentMission.success) {
             texToShow = win.gameOverTex;
             audio.clip = win.gameOverSound;
         }

@@ -403,7 +403,7 @@ public class ScreenInput : MonoBehaviour {
 	/// it wins if both flags are true. The count is shown with at least two digits, for example 7
 	/// becomes "07".
 	/// </summary>
-	private void SetAmmoText() {		
+	public void SetAmmoText() {		
 		if (airplaneCombat.CurrentMissile.IsAmmoExhausing) {
 			ammoAmnt.color = Color.yellow;
 		} else if (airplaneCombat.CurrentMissile.IsAmmoEnough) {

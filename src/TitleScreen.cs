@@ -55,7 +55,7 @@ public class TitleScreen : MonoBehaviour
 
 	/// <summary>
 	/// Loads the saved profile and goes to the mission select; a new profile first asks the
-	/// controls through askControls, which calls back when they are chosen.
+	/// controls through askControls, which calls back when they are chosen; the choice is saved.
 	/// </summary>
 	public static void LoadProfile(System.Action<System.Action> askControls) {
 		Player player = Player.Instance;
@@ -66,7 +66,10 @@ public class TitleScreen : MonoBehaviour
 			// NewPlayer replaces Player.Instance with a blank profile of the same id.
 			player.NewPlayer();
 			Player.Instance.LoadStatus();
-			askControls(ToMissions);
+			askControls(delegate {
+				StateKeeper.Instance.Save();
+				ToMissions();
+			});
 		}
 	}
 

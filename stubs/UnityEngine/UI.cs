@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: uGUI (UnityEngine.UI Button, Toggle, Slider, Text, Image; RectTransform; UIBehaviour) and UIRecord, through which the host lists and works the controls.
+// Stand-in for the Unity engine: uGUI (UnityEngine.UI Button, Toggle, ToggleGroup, Slider, Text, Image; RectTransform; UIBehaviour) and UIRecord, through which the host lists and works the controls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -88,18 +88,46 @@ namespace UnityEngine.UI
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		public Graphic graphic;
 		[SerializeField] bool m_IsOn;
+		[SerializeField] ToggleGroup m_Group;
 
-		/// <summary>Setting a new value fires onValueChanged.</summary>
+		/// <summary>Setting a new value fires onValueChanged; in a group, switching on switches the others off first.</summary>
 		public bool isOn {
 			get { return m_IsOn; }
 			set {
 				if (m_IsOn == value) return;
 				m_IsOn = value;
+				if (m_Group != null) {
+					if (!value && !m_Group.allowSwitchOff && !m_Group.AnyTogglesOn()) { m_IsOn = true; return; }
+					if (value) m_Group.NotifyToggleOn(this);
+				}
 				onValueChanged.Invoke(m_IsOn);
+			}
+		}
+		public ToggleGroup group {
+			get { return m_Group; }
+			set {
+				if (m_Group != null) m_Group.toggles.Remove(this);
+				m_Group = value;
+				if (value == null) return;
+				value.toggles.Add(this);
+				if (m_IsOn) value.NotifyToggleOn(this);
 			}
 		}
 		/// <summary>Sets the value without firing onValueChanged (how the scene sets its starting value).</summary>
 		public void SetIsOnWithoutNotify (bool value) { m_IsOn = value; }
+	}
+
+	/// <summary>Toggles of which one at most is on; without allowSwitchOff the one on can't be switched off.</summary>
+	public class ToggleGroup : UnityEngine.EventSystems.UIBehaviour
+	{
+		public bool allowSwitchOff;
+		internal readonly List<Toggle> toggles = new List<Toggle>();
+
+		public void NotifyToggleOn (Toggle toggle) {
+			foreach (Toggle t in toggles.ToArray())
+				if (t != toggle) t.isOn = false;
+		}
+		public bool AnyTogglesOn () { return toggles.Exists(t => t.isOn); }
 	}
 
 	public class Slider : Selectable

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -48,6 +49,10 @@ namespace Game.Tests
 				Assert.DoesNotContain("Target destroyed", shows[2]);
 				Assert.Contains("sprite-ui text \"Target destroyed\"", shows[3]);
 				Assert.Contains("sprite-ui text \"04\"", shows[3]);
+
+				// With the gamepad the count follows each shot as well.
+				File.WriteAllText(host.Prefs, "optControl=i:2\n");
+				Assert.Contains("sprite-ui text \"03\"", host.Run("wait 1; key Missile; wait 1; key Missile; wait 1; show", "Mission1"));
 			}
 		}
 

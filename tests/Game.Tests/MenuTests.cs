@@ -26,14 +26,16 @@ namespace Game.Tests
 				Assert.DoesNotContain("[scene] HangarScreen", output);
 				Assert.True(output.LastIndexOf("[scene] TitleScreen") > output.IndexOf("[scene] MissionScreen"), output);
 				Assert.Contains("Button Canvas/Menu/Play", shows[2]);
+				// Dragging turns the globe: the first mission's spot follows the finger.
+				Assert.Contains("text3d \"Easy\" at 529,384", host.Run("wait 3; hold 300 400; move 350 400; move 400 400; release; show", "MissionScreen"));
 
 				// Both prerequisites done with an average rank below 4: the extra mission shows its unlock message.
 				File.AppendAllText(host.Prefs, "0mcomp0=i:1\n0mrank0=i:4\n0mcomp1=i:1\n0mrank1=i:3\n");
 				output = host.Run("wait 3; show; tap 612 292; wait 1; show; wait 1; tap 511 384; wait 2; show; tap 457 425; wait 2", "MissionScreen");
 				shows = Shows(output);
 				Assert.Contains("text3d \"Hard\"", shows[1]);
-				Assert.Contains("gui Label \"to unlock this mission\"", shows[2]);
-				Assert.Contains("\"Reach an average rank of 4 in the missions\"", shows[2]);
+				Assert.Contains("gui Label \"Mission locked\"", shows[2]);
+				Assert.Contains("\"Reach an average rank of 4 in the missions to unlock this mission\"", shows[2]);
 				Assert.Contains("text3d \"Operation Iron Valley\"", shows[3]);
 				Assert.Contains("text3d \"Type: Attack\"", shows[3]);
 				Assert.Contains("text3d \"Completed\"", shows[3]);

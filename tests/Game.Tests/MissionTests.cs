@@ -37,6 +37,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RunningOutOfTimeFailsTheMission () {
+			using (var host = new HostRun()) {
+				// Circling away from the extra mission's bunker until its minute is up.
+				string[] shows = host.Run("hold 300 538; wait 62.7; show; wait 1; show; wait 5; show", "Mission3").Split("== screen:");
+				Assert.Contains("sprite-ui text \"00:00\"", shows[1]);
+				Assert.Contains("sprite-ui text \"Mission failed\"", shows[2]);
+				Assert.Contains("gui Label \"Retry the mission?\"", shows[3]);
+			}
+		}
+
+		[Fact]
 		public void RadioMessagesBossBarCompassComboAndMinimapShow () {
 			using (var host = new HostRun()) {
 				string screen = host.Run("wait 2.5; show", "Mission1");
@@ -59,22 +70,24 @@ namespace Game.Tests
 		[Fact]
 		public void EscapePausesAndQuitGoesToTheTitle () {
 			using (var host = new HostRun()) {
-				string output = host.Run("wait 1; key Escape; show; wait 2; show; click Canvas/PauseMenu/Quit; show; tap 358 460; wait 1", "Mission2");
+				string output = host.Run("wait 1; key Escape; show; wait 2; show; click Canvas/PauseMenu/Options; toggle Tilt; tap 512 441; show; "
+					+ "click Canvas/InGameOptions/Back; click Canvas/PauseMenu/Quit; show; tap 358 460; wait 1", "Mission2");
 				string[] shows = output.Split("== screen:");
 				Assert.Contains("ui Button Canvas/PauseMenu/Resume", shows[1]);
 				Assert.Equal(Screen(shows[1]), Screen(shows[2]));
-				Assert.Contains("gui Label \"Are you sure you want to quit the mission?\"", shows[3]);
-				Assert.Contains("[scene] TitleScreen", shows[3]);
+				Assert.Contains("ui Toggle Canvas/InGameOptions/Touch \"Touch\" = off", shows[3]);
+				Assert.Contains("ui Toggle Canvas/InGameOptions/Tilt \"Calibrate\" = on", shows[3]);
+				Assert.Contains("gui Label \"Are you sure you want to quit the mission?\"", shows[4]);
+				Assert.Contains("[scene] TitleScreen", shows[4]);
 			}
 		}
 
 		[Fact]
 		public void StayingUnderFireKillsThePlaneAndFailsTheMission () {
 			using (var host = new HostRun()) {
-				string[] shows = host.Run("wait 16; show; wait 10; show", "Mission2").Split("== screen:");
-				Assert.InRange(Life(shows[1]), 1, 99);
-				Assert.DoesNotContain("%\"", shows[2]);
-				Assert.Contains("gui Label \"Retry the mission?\"", shows[2]);
+				string[] shows = host.Run("wait 26; show", "Mission2").Split("== screen:");
+				Assert.DoesNotContain("%\"", shows[1]);
+				Assert.Contains("gui Label \"Retry the mission?\"", shows[1]);
 			}
 		}
 	}

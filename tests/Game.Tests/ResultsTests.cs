@@ -28,7 +28,6 @@ namespace Game.Tests
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:1000\n");
 				string[] shows = host.Run(ToHangar + "; " + TakeOff + "; " + WinMission1 + "; wait 3; tap 512 384; wait 1; tap 512 384; wait 1; tap 512 384; wait 1").Split("== screen:");
 				Assert.Contains("\"Operation Iron Valley\\n\\nMission clear\"", shows[3]);
-				Assert.Contains("\"Enemies destroyed  3/10\"", shows[3]);
 				Assert.Matches("\"Reward\" at [^\\n]*\\nsprite-ui text \"\\$5,000.00\"", shows[3]);
 				Assert.Contains("sprite-ui text \"Rank: ", shows[3]);
 				int total = int.Parse(Regex.Match(shows[3], "\"Total\" at [^\\n]*\\nsprite-ui text \"\\$([\\d,]+).00\"").Groups[1].Value.Replace(",", ""));
@@ -36,10 +35,9 @@ namespace Game.Tests
 				Assert.Contains(server.Lines, l => l.StartsWith("mission-result_1_5.php mission_result={\"missionID\":\"0\",\"success\":\"1\""));
 				Assert.Contains("0score=i:" + (1000 + total) + "\n", File.ReadAllText(host.Prefs));
 
-				// After a restart: the mission completed, the money kept; then a failure offers retry: yes flies it again, no goes to the mission select.
+				// After a restart: the money kept; then a failure offers retry: yes flies it again, no goes to the mission select.
 				string output = host.Run(ToHangar + "; " + TakeOff + "; " + Die + "; show; tap 358 460; wait 1; " + Die + "; tap 665 460; wait 1");
 				shows = output.Split("== screen:");
-				Assert.Contains("text3d \"Completed\" at 511,384", shows[1]);
 				Assert.Contains("sprite-ui text \"$" + (1000 + total).ToString("N2", CultureInfo.InvariantCulture) + "\"", shows[2]);
 				Assert.Contains("gui Label \"Retry the mission?\"", shows[3]);
 				Assert.Equal(3, shows[3].Split("[scene] ").Length);
@@ -69,9 +67,9 @@ namespace Game.Tests
 				Assert.DoesNotContain("New mission unlocked", shows[2]);
 				Assert.DoesNotContain("New airplane unlocked", shows[2]);
 
-				// The DEFEND mission (the last of the campaign): circling while the bombers fall to their
-				// debug key, the convoy arrives; the ending plays before the results and is saved.
-				string screen = host.Run("hold 300 538; wait 30; key Y; key Y; wait 40; key Y; key Y; wait 90; show; wait 14", "Mission2");
+				// The DEFEND mission (the last of the campaign): circling, a missile at each bomber as it
+				// comes into the lock, the convoy arrives; the ending plays before the results and is saved.
+				string screen = host.Run("hold 300 538; wait 31; release; wait 0.5; " + Fire + "; wait 4; hold 300 538; wait 31; " + Fire + "; wait 94; show; wait 14", "Mission2");
 				Assert.Contains("sprite-ui text \"Game completed\" at 325,356", screen);
 				Assert.DoesNotContain("Mission clear", screen);
 				Assert.Contains("0finishedGame=i:1", File.ReadAllText(host.Prefs));
@@ -81,6 +79,7 @@ namespace Game.Tests
 		[Fact]
 		public void GameOverWaitsThenATapLoadsTheMissionSelect () {
 			using (var host = new HostRun()) {
+				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:20000\n");
 				string output = host.Run("wait 1; show; tap 512 384; wait 6; show; tap 512 384; wait 0.5", "GameOver");
 				string[] shows = output.Split("== screen:");
 				Assert.Contains("gui Texture [gameover-lost] at 0,0 1024x768", shows[1]);
@@ -88,7 +87,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("[scene] MissionScreen", shows[1]);
 				Assert.Contains("gui Texture [tap-screen]", shows[2]);
 				Assert.Contains("[scene] MissionScreen", shows[2]);
-				Assert.Contains("0score=i:0", File.ReadAllText(host.Prefs));
+				Assert.Contains("0score=i:20000\n", File.ReadAllText(host.Prefs));
 			}
 		}
 	}

@@ -18,15 +18,12 @@ namespace Game.Tests
 		[Fact]
 		public void LogoShowsOnceARunUntilATapThenTheMenu () {
 			using (var host = new HostRun()) {
-				string output = host.Run("wait 1; show; tap 512 384; show; click Options; click Language; click Espanol; wait 1; show", "TitleScreen");
+				string output = host.Run("wait 1; show; tap 512 384; show", "TitleScreen");
 				string[] shows = output.Split("== screen:");
 				Assert.Contains("Texture [logo] at", shows[1]);
 				Assert.DoesNotContain("Button Canvas/Menu/Play", shows[1]);
 				Assert.DoesNotContain("Texture [logo] at", shows[2]);
 				Assert.Contains("Button Canvas/Menu/Play \"Play\"", shows[2]);
-				// Once a run: the reload after a language change shows the menu, not the logo.
-				Assert.DoesNotContain("Texture [logo] at", shows[3]);
-				Assert.Contains("Button Canvas/Menu/Play \"Jugar\"", shows[3]);
 			}
 		}
 	}

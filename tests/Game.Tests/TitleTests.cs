@@ -15,6 +15,7 @@ namespace Game.Tests
 				string again = host.Run("tap 512 384; click Play; show; wait 0.2", "TitleScreen");
 				Assert.DoesNotContain("ChooseController", again);
 				Assert.Contains("[scene] MissionScreen", again);
+				Assert.Contains("Toggle Canvas/Options/Tilt \"Tilt\" = on", host.Run("tap 512 384; click Options; show", "TitleScreen"));
 			}
 		}
 
@@ -22,8 +23,11 @@ namespace Game.Tests
 		public void OptionsLastAfterARestartAndResetClearsTheProfile () {
 			using (var host = new HostRun()) {
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:5000\n");
-				string set = host.Run("tap 512 384; click Options; toggle Music; toggle Invert; slide Sensitivity 0.3; toggle Tilt; show; tap 512 441; click Back", "TitleScreen");
+				string set = host.Run("tap 512 384; click Options; toggle Music; toggle Invert; slide Sensitivity 0.3; toggle Tilt; show; tap 512 441; toggle Tilt; show; click Back", "TitleScreen");
 				Assert.Contains("tap to calibrate", set);
+				// Touch and tilt: one on at a time, and the one on stays on.
+				Assert.Contains("Toggle Canvas/Options/Touch \"Touch\" = off", set.Split("== screen:")[2]);
+				Assert.Contains("Toggle Canvas/Options/Tilt \"Tilt\" = on", set.Split("== screen:")[2]);
 				string again = host.Run("tap 512 384; click Options; show; click Reset; show; tap 358 460; click Back; click Play; show", "TitleScreen");
 				string[] shows = again.Split("== screen:");
 				Assert.Contains("Toggle Canvas/Options/Music \"Music off\" = on", shows[1]);
