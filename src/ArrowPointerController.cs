@@ -15,10 +15,12 @@ public class ArrowPointerController : MonoBehaviour
 	
 	void Awake()
 	{
-		// A duplicate destroys its own object but still takes over the static slot, since there is
-		// no return after Destroy.
+		// A duplicate destroys its own object and leaves the static slot to the first one.
 		if(instance != null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	}
 	void Start ()
@@ -43,10 +45,10 @@ public class ArrowPointerController : MonoBehaviour
 		List<DamageReceiver> targets = currentMission.targets;
 		if(targets != null && targets.Count > 0)
 		{
-			// Seeding from targets[0] assumes it is non-null; destroyed entries later in the list
-			// are skipped by the null checks.
-			DamageReceiver nearest = targets[0];
-			target = nearest.gameObject.transform;
+			// The loop seeds from the first live entry; destroyed entries are skipped by the null
+			// checks.
+			DamageReceiver nearest = null;
+			target = null;
             for (int i = 0; i < targets.Count; i++)                         //Itera sobre todos os objetivos da missão
 			{
 				if(nearest == null && targets[i] != null)		//Se é o primeiro objetivo da lista, só guarda

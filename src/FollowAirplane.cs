@@ -46,6 +46,7 @@ public class FollowAirplane : MonoBehaviour {
 	void Awake() {
 		if (instance) {
 			Destroy(gameObject);
+			return;
 		}
 		instance = this;
 		
@@ -77,8 +78,8 @@ public class FollowAirplane : MonoBehaviour {
 			airpCams.Add(new AirplaneCamera(cockpitCam, true, 70, 100, null, new AirplaneCamera.CameraAction(DeactivateCockpit), cockpit.fovAdjust));
 		}
 		int index = StateKeeper.Instance.currentCam;
-		// A saved rear view (1) is restored as the outside view (0).
-		index = (index == 1) ? 0 : index;
+		// A saved rear view (1), or a cockpit view the plane lacks, is restored as the outside view (0).
+		index = (index == 1 || index >= airpCams.Count) ? 0 : index;
 		
 		// The previous view is exited before the index changes so its exit action runs on the
 		// right entry.

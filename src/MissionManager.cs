@@ -29,7 +29,10 @@ public class MissionManager : MonoBehaviour {
 	void Awake()
 	{
 		if(instance != null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 		

@@ -74,6 +74,7 @@ public class ScoreManager : MonoBehaviour
 		if (ScoreManager.instance != null)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
+			return;
 		}
 		ScoreManager.instance = this;
 	}
@@ -92,8 +93,7 @@ public class ScoreManager : MonoBehaviour
 	private void FixedUpdate()
 	{
 		this.text.textScale = this.textScale * (float)Screen.height * 0.1f;
-		// Arguments are passed y then x, unlike the x then y used in Start.
-		this.text.positionFromCenter(this.positionPerc.y, this.positionPerc.x);
+		this.text.positionFromCenter(this.positionPerc.x, this.positionPerc.y);
 	}
 
 	public void Scored(int score)
