@@ -21,7 +21,7 @@ public class BridgeDestroy : CustomDeath
 	
 	private void Update ()
 	{
-		if (Input.GetKeyUp(KeyCode.T))
+		if (Application.isEditor && Input.GetKeyUp(KeyCode.T))
 			Die(1);
 	}
 	
@@ -58,7 +58,8 @@ public class BridgeDestroy : CustomDeath
 		for (int i=0; i<explosions.Length; i++)
 		{
 			explosions[i].SetActive(true);
-			flash.Flash();
+			if (flash)
+				flash.Flash();
 			cam.CameraShake(interval);
 			
 			yield return new WaitForSeconds(interval);

@@ -29,7 +29,7 @@ public class VehicleAI : EnemyAI
 
 	private void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Y))
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.Y))
 		{
 			damageReceiver.ApplyDamage(50);
 		}

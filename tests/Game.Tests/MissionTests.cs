@@ -23,6 +23,9 @@ namespace Game.Tests
 				string[] shows = host.Run("wait 1; show; wait 3.5; show", "Mission2").Split("== screen:");
 				Assert.Equal(100, Life(shows[1]));
 				Assert.InRange(Life(shows[2]), 1, 95);
+
+				// The Y key leaves the first mission's jeep (50 hit points) alone.
+				Assert.DoesNotContain("Target destroyed", host.Run("wait 1; key Y; wait 1; show", "Mission1"));
 			}
 		}
 
