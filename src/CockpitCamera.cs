@@ -107,7 +107,7 @@ public class CockpitCamera : MonoBehaviour
             avgRotX /= rotArrayX.Count;                                             //tira a média
 
             float avgRotY = 0f;                                                     //faz o mesmo para rotação em Y
-            rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+            rotationY = Mathf.Clamp(rotationY + Input.GetAxis("Mouse Y") * sensitivityY, minimumY, maximumY);
             rotArrayY.Add(rotationY);
             if (rotArrayY.Count >= frameCounterY)
             {

@@ -200,7 +200,8 @@ public class MoverControllerBKP : MonoBehaviour
 
 	public void Boost()
 	{
-		base.StartCoroutine(this.BoostAndFade());
+		if (!this.boosting)
+			base.StartCoroutine(this.BoostAndFade());
 	}
 
 	public void Bounce(ContactPoint contact)
@@ -223,7 +224,7 @@ public class MoverControllerBKP : MonoBehaviour
 
 	/// <summary>
 	/// Ramps throttle up at 100 per second to 446, holds 5 seconds, then ramps back to its value at
-	/// the start. A second Boost while one runs records the raised throttle as its return value.
+	/// the start. A Boost while one runs is ignored.
 	/// </summary>
 	private IEnumerator BoostAndFade()
 	{

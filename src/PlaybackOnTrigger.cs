@@ -18,9 +18,18 @@ public class PlaybackOnTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Plays one message when the Player enters, then deactivates this object so it fires only
-        // once.
-        if (other.CompareTag("Player"))
+        // Plays one message when the Player enters (or leaves, with playOn EXIT), then deactivates
+        // this object so it fires only once.
+        if (playOn == PlayON.ENTER && other.CompareTag("Player"))
+        {
+            AvatarPlayback.Instance.Play(msg.NextMessage());
+            gameObject.SetActive(false);
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (playOn == PlayON.EXIT && other.CompareTag("Player"))
         {
             AvatarPlayback.Instance.Play(msg.NextMessage());
             gameObject.SetActive(false);

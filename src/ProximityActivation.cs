@@ -32,7 +32,7 @@ public class ProximityActivation : MonoBehaviour
 	/// </summary>
 	private IEnumerator CheckClose()
 	{
-		while (Vector3.Distance(base.transform.position, this.target.position) > this.distance)
+		while (this.waiting || Vector3.Distance(base.transform.position, this.target.position) > this.distance)
 		{
 			yield return new WaitForSeconds(1f);
 		}

@@ -111,7 +111,7 @@ public class TankAI : EnemyAI
 			
 			// Bullets fire only while the gun's yaw relative to the hull is within 60 degrees
 			// either side.
-			if (Mathf.Abs (mgunRt.y) < 60)
+			if (Mathf.Abs (Mathf.DeltaAngle (0, mgunRt.y)) < 60)
 			{
 				//BULLET
 				Vector3 accuracyRnd = new Vector3 (Random.Range (-accuracy, accuracy), Random.Range (-accuracy, accuracy), 0);
