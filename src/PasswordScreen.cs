@@ -13,13 +13,6 @@ public class PasswordScreen : MonoBehaviour
 	public Rect rctLbl;
 	public Rect rctBtn;
 
-	/// <summary>
-	/// Loads the target scene at once, before any password is entered.
-	/// </summary>
-	void Awake() {
-		Application.LoadLevel(level);
-	}
-
 	void Start ()
 	{
 		timesMissed = 0;
