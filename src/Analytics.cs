@@ -229,11 +229,11 @@ public class Analytics : MonoBehaviour
         WWW www = new WWW("https://freegeoip.net/json/");
         yield return www;
 
-        // An empty reply leaves countryCode empty.
+        // An empty reply, or one that is not a JSON object, leaves countryCode empty.
         if(!string.IsNullOrEmpty(www.text))
         {
-            Hashtable dict = (Hashtable)MiniJSON.jsonDecode(www.text);
-            this.player.countryCode = (string)dict["country_code"];
+            Hashtable dict = MiniJSON.jsonDecode(www.text) as Hashtable;
+            if(dict != null) this.player.countryCode = (string)dict["country_code"];
         }
 
         // The callback runs whether or not the lookup worked, so the login is still sent.

@@ -18,5 +18,25 @@ namespace Game.Tests
 				Assert.Contains("\"countryCode\":\"BR\"", login);
 			}
 		}
+
+		[Fact]
+		public void LoginArrivesWhenTheLookupAnswersAnErrorPage () {
+			int port = HostRun.FreePort();
+			using (var server = new StatsServer.Server(port, null))
+			using (var page = new System.Net.HttpListener())
+			using (var host = new HostRun()) {
+				int pagePort = HostRun.FreePort();
+				page.Prefixes.Add("http://127.0.0.1:" + pagePort + "/");
+				page.Start();
+				page.GetContextAsync().ContinueWith(t => {
+					byte[] html = System.Text.Encoding.UTF8.GetBytes("<html><body>Service unavailable</body></html>");
+					t.Result.Response.OutputStream.Write(html, 0, html.Length);
+					t.Result.Response.Close();
+				}, System.Threading.Tasks.TaskContinuationOptions.OnlyOnRanToCompletion);
+				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + pagePort;
+				host.Run("wait 1");
+				Assert.StartsWith("login.php device={", Assert.Single(server.Lines));
+			}
+		}
 	}
 }
