@@ -69,7 +69,6 @@ public class Localization {
     }
 
     void SetupAirp() {
-        lang = StateKeeper.Instance.lang;
         var dict = CSVReader.ReadAndParse("AirpDescrStr");
 
         if (!dict["MENU_THIS_LANGUAGE"].ContainsKey(lang)) {

@@ -6,8 +6,7 @@ public class TouchButtonManager : MonoBehaviour {
     static TouchButtonManager instance = null;
 
     /// <summary>
-    /// Lazily creates a host GameObject when none exists. buttons is only built in Setup, which
-    /// nothing here calls, so AddButton and Update need it to run first.
+    /// Lazily creates a host GameObject when none exists.
     /// </summary>
     public static TouchButtonManager Instance {
         get {
@@ -21,7 +20,7 @@ public class TouchButtonManager : MonoBehaviour {
     }
     #endregion
 
-    List<TouchButton> buttons;
+    List<TouchButton> buttons = new List<TouchButton>();
 
     void Setup() {
         buttons = new List<TouchButton>();
