@@ -68,9 +68,9 @@ public class About : MonoBehaviour {
 		// would scale it twice.
 		spacing *= Screen.height;
 		btnRct.y = btnLinksH*Screen.height;
-		// Centres a row of four buttons by starting two widths and two gaps left of centre.
-		// Example: 1000 px wide, val 80, spacing 20 gives 500 - 160 - 40 = 300.
-		startBtnPos = (Screen.width*0.5f) - val*2.0f - spacing*2.0f;
+		// Centres a row of four buttons and three gaps by starting two widths and one and a half
+		// gaps left of centre. Example: 1000 px wide, val 80, spacing 20 gives 500 - 160 - 30 = 310.
+		startBtnPos = (Screen.width*0.5f) - val*2.0f - spacing*1.5f;
 
 		linkBtnRct = RectUtility.PropToRect(linkBtnProp);
 		linkBtnRct.x = (Screen.width*0.5f) - linkBtnRct.width*0.5f;

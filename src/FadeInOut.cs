@@ -40,8 +40,9 @@ public class FadeInOut : MonoBehaviour
 
     void OnGUI ()
     {
-        // With fadeSpeed 0.3, a full fade takes about 3.3 s.
-        alpha += fadeDir * fadeSpeed * Time.deltaTime;
+        // With fadeSpeed 0.3, a full fade takes about 3.3 s; it advances once a frame, on Repaint.
+        if (Event.current.type == EventType.Repaint)
+            alpha += fadeDir * fadeSpeed * Time.deltaTime;
 
         alpha = Mathf.Clamp01(alpha);
 
@@ -53,13 +54,15 @@ public class FadeInOut : MonoBehaviour
         GUI.depth = drawDepth;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);
 		
-        // Stops at either end and fires the callback once. It is cleared so it cannot fire again.
+        // Stops at either end and fires the callback once. It is cleared before it runs, so it
+        // cannot fire again and a callback it sets for a chained fade is kept.
         if (alpha <= 0 || alpha >= 1) {
             enabled = false;
 
             if (callback != null) {
-                callback();
+                ChooseController.Callback call = callback;
                 callback = null;
+                call();
             }
         }
     }

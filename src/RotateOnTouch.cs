@@ -68,15 +68,15 @@ public class RotateOnTouch : MonoBehaviour
 			}
 			this.touchSpd += -this.delta * this.speed * Time.deltaTime;
 		}
-		// Speed decays toward zero and snaps to zero inside ±0.001 so it never oscillates around
-		// it.
+		// Speed decays toward zero without passing it, and snaps to zero inside ±0.001, so it never
+		// oscillates around it.
 		if (this.touchSpd > 0.001f)
 		{
-			this.touchSpd -= this.deaceleration * Time.deltaTime;
+			this.touchSpd = Mathf.Max(0f, this.touchSpd - this.deaceleration * Time.deltaTime);
 		}
 		else if (this.touchSpd < -0.001f)
 		{
-			this.touchSpd += this.deaceleration * Time.deltaTime;
+			this.touchSpd = Mathf.Min(0f, this.touchSpd + this.deaceleration * Time.deltaTime);
 		}
 		else
 		{
