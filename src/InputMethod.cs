@@ -97,9 +97,9 @@ public class Acelerometer : AxisMethod
         for (int i = 0; i < 4; i++) {
             for (int k = 0; k < 4; k++) {
                 string entryName = string.Format("AccelCalMatrix{0}{1}", i, k);
-				// Missing entries load as the identity, so with no saved calibration readings pass
-				// through unchanged.
-				float value = PlayerPrefs.GetFloat(entryName, i == k ? 1.0f : 0.0f);
+				// Missing entries load as 0, so with no saved calibration every calibrated reading
+				// is zero.
+				float value = PlayerPrefs.GetFloat(entryName, 0.0f);
 				calibrationMatrix[i, k] = value;
             }
         }
