@@ -353,8 +353,8 @@ public class Player
 		this.shipsKilled = PlayerPrefs.GetInt(string.Empty + this.id + "shipsKilled", 0);
 		this.vehiclesKilled = PlayerPrefs.GetInt(string.Empty + this.id + "vehiclesKilled", 0);
 		this.planesKilled = PlayerPrefs.GetInt(string.Empty + this.id + "planesKilled", 0);
-		// A profile with no saved score starts with this default.
-		this.score = PlayerPrefs.GetInt(string.Empty + this.id + "score", 99998888);
+		// A profile with no saved score starts with no money.
+		this.score = PlayerPrefs.GetInt(string.Empty + this.id + "score", 0);
 		// Any non-zero stored value counts as finished.
 		this.finishedTheGame = (PlayerPrefs.GetInt(string.Empty + this.id + "finishedGame", 0) != 0 || false);
 		if (StateKeeper.Instance.CheatMoney)
@@ -405,6 +405,7 @@ public class Player
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "missilesShot");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "missilesHit");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "shipsKilled");
+		PlayerPrefs.DeleteKey(string.Empty + this.id + "vehiclesKilled");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "planesKilled");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "score");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "finishedGame");
@@ -437,6 +438,7 @@ public class Player
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "missilesShot");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "missilesHit");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "shipsKilled");
+		PlayerPrefs.DeleteKey(string.Empty + this.id + "vehiclesKilled");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "planesKilled");
 		PlayerPrefs.DeleteKey(string.Empty + this.id + "score");
 		PlayerPrefs.DeleteKey("exist" + this.id);

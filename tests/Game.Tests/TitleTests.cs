@@ -9,9 +9,12 @@ namespace Game.Tests
 		[Fact]
 		public void FirstPlayAsksTheControlsLaterPlaysLoadTheProfile () {
 			using (var host = new HostRun()) {
-				string first = host.Run("tap 512 384; click Play; show; click Canvas/ChooseController/Tilt; wait 0.2", "TitleScreen");
+				string first = host.Run("tap 512 384; click Play; show; click Canvas/ChooseController/Tilt; wait 3.2; tap 511 384; wait 2; tap 454 425; wait 2; "
+					+ "click BriefingCanvas/Skip; wait 0.5; click BriefingCanvas/Skip; wait 3; show", "TitleScreen");
 				Assert.Contains("ui Button Canvas/ChooseController/Tilt \"Tilt\"", first);
 				Assert.Contains("[scene] MissionScreen", first);
+				// A new profile starts with no money.
+				Assert.Contains("sprite-ui text \"$0.00\"", first);
 				string again = host.Run("tap 512 384; click Play; show; wait 0.2", "TitleScreen");
 				Assert.DoesNotContain("ChooseController", again);
 				Assert.Contains("[scene] MissionScreen", again);
