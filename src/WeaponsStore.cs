@@ -161,7 +161,7 @@ public class WeaponsStore : MonoBehaviour {
 
 		// Update is called once per frame
 		void Update() {
-				if (Input.GetKeyUp(KeyCode.R)) {
+				if (Application.isEditor && Input.GetKeyUp(KeyCode.R)) {
 						CreateButtons();
 				}
 
@@ -431,9 +431,9 @@ public class WeaponsStore : MonoBehaviour {
 						// Only raises ammo, never lowers it. An aircraft already above half keeps
 						// what it has.
 						if (ammo.amount <= halfAmmo) {
-								// When half rounds to 0, the weapon still gets 1 round. With
-								// maxAmount 0 this puts amount above maxAmount.
-								ammo.amount = halfAmmo == 0 ? 1 : halfAmmo;
+								// When half rounds to 0, the weapon still gets 1 round, unless
+								// its maxAmount is 0.
+								ammo.amount = halfAmmo == 0 ? Mathf.Min(1, ammo.maxAmount) : halfAmmo;
 						}
 				}
 		}
@@ -638,8 +638,7 @@ public class WeaponsStore : MonoBehaviour {
 		private void WpnAdd() {
 				Player localPlayer = Player.Instance;
 
-				// The else branch also fires when the weapon is already full, so a full weapon
-				// shows the not-enough-money prompt too.
+				// A full weapon buys nothing and shows no prompt.
 				if (weapons[selectedIndx].amount < weapons[selectedIndx].maxAmount && localPlayer.Score >= weapons[selectedIndx].price) {
 						weapons[selectedIndx].amount++;
 						localPlayer.Score -= weapons[selectedIndx].price;
@@ -650,7 +649,7 @@ public class WeaponsStore : MonoBehaviour {
 
 						AudioHolder.Instance.Click();
 				}
-				else {
+				else if (weapons[selectedIndx].amount < weapons[selectedIndx].maxAmount) {
 						AirplaneStore.Instance.NotEnoughMoney();
 				}
 		}
@@ -661,8 +660,10 @@ public class WeaponsStore : MonoBehaviour {
 				if (weapons[selectedIndx].amount > 0) {
 						weapons[selectedIndx].amount--;
 						// Selling refunds the full price, so buying and selling a unit leaves
-						// money unchanged.
-						localPlayer.Score += weapons[selectedIndx].price;
+						// money unchanged. The free aircraft's free rounds (see SetHalfAmmo)
+						// are taken back without a refund.
+						if (Hangar.Instance.SlotIndex != StateKeeper.Instance.freeAirplane || weapons[selectedIndx].amount >= Mathf.Max(1, (int)(weapons[selectedIndx].maxAmount * 0.5f)))
+								localPlayer.Score += weapons[selectedIndx].price;
 
 						AirplaneStore.Instance.UpdatePlayerMoney();
 						amntTxt.text = weapons[selectedIndx].amount.ToString("00") + " / " + weapons[selectedIndx].maxAmount.ToString("00");

@@ -94,7 +94,7 @@ namespace Game.Tests
 		public void WeaponsStoreGivesTheFreePlaneHalfAmmoAddsRemovesBuysAllAndRefusesShortMoney () {
 			using (var host = new HostRun()) {
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:1000\n");
-				string output = host.Run(ToHangar + "; click StoreCanvas/Select; wait 1; show; tap 81 272; show; tap 81 483; show; click WeaponsCanvas/BuyAll; show; tap 81 272; show", "TitleScreen");
+				string output = host.Run(ToHangar + "; click StoreCanvas/Select; wait 1; show; tap 81 272; show; tap 81 483; show; click WeaponsCanvas/BuyAll; show; tap 81 272; show; tap 81 483; tap 81 483; tap 81 483; show", "TitleScreen");
 				string[] shows = Shows(output);
 				Assert.Contains("\"$1,000.00\"", shows[1]);
 				Assert.Contains("\"05 / 10\" at 89,", shows[1]);
@@ -109,6 +109,9 @@ namespace Game.Tests
 				Assert.Contains("\"03 / 04\" at 686,", shows[4]);
 				Assert.Contains("\"$0.00\"", shows[5]);
 				Assert.Contains("\"07 / 10\" at 89,", shows[5]);
+				// Bought rounds are refunded; the free half is taken back without money.
+				Assert.Contains("\"$200.00\"", shows[6]);
+				Assert.Contains("\"04 / 10\" at 89,", shows[6]);
 			}
 		}
 
