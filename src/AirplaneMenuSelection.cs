@@ -44,8 +44,10 @@ public class AirplaneMenuSelection : MonoBehaviour {
 
     public static AirplaneMenuSelection Instance { get { return instance; } }
     void Awake() {
-        if (instance != null)
+        if (instance != null) {
             Destroy(gameObject);
+            return;
+        }
 
         instance = this;
     }
@@ -209,6 +211,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
     }
 
     public void Show() {
+        StopCoroutine("Hiding");
         horizontalLayout.hidden = false;
         Vector3 endVector = new Vector3(startPos.x, startPos.y, startPos.z);
         endVector.y -= animYAmnt;
@@ -220,6 +223,9 @@ public class AirplaneMenuSelection : MonoBehaviour {
     }
     public void Hide() {
         horizontalLayout.hidden = true;
+        for (int i = 0; i < namesList.Count; i++) {
+            namesList[i].hidden = true;
+        }
         Vector3 startVector = new Vector3(startPos.x, startPos.y, startPos.z);
         startVector.y -= animYAmnt;
         horizontalLayout.positionFromTo(0.5f, startPos, startVector, Easing.Sinusoidal.easeOut);
@@ -229,7 +235,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
 
     IEnumerator Hiding() {
         yield return new WaitForSeconds(animationTime);
-        horizontalLayout.hidden = false;
+        horizontalLayout.hidden = true;
     }
 
     /// <summary>
@@ -245,10 +251,10 @@ public class AirplaneMenuSelection : MonoBehaviour {
     }
 
     /// <summary>
-    /// Scrolls by whole button widths; the third plane (index 2) with 100 pixel buttons scrolls to
-    /// -200.
+    /// Scrolls by whole button widths plus the row's spacing of 10; the third plane (index 2) with
+    /// 100 pixel buttons scrolls to -220.
     /// </summary>
     public void CenterLayoutOnSelectd(){
-        horizontalLayout.scrollTo(-(int)(selectedIndex * btnDimension), true);
+        horizontalLayout.scrollTo(-(int)(selectedIndex * (btnDimension + 10)), true);
     }
 }
