@@ -112,9 +112,12 @@ public class AirplaneStore : MonoBehaviour
 
 	void Awake()
 	{
-		// A second store destroys its own GameObject, yet instance is still overwritten with it on
-		// the next line.
-		if(instance != null) Destroy(gameObject);
+		// A second store destroys its own GameObject and leaves instance alone.
+		if(instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 		state = StoreState.CLOSED;
 	}

@@ -54,11 +54,11 @@ public class PlaneManager : MonoBehaviour
 
     void Awake()
     {
-		// A second manager destroys its object, yet the lines below still run and replace the
-		// instance.
+		// A second manager destroys its object and leaves the instance and its pack alone.
 		if(Instance != null)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		instance = this;
         LoadPack();
