@@ -67,9 +67,8 @@ public class NewContentController : MonoBehaviour {
     }
 
     void FinishedShowingAirplane() {
-        // Throws if CheckMissionsUnlocked returned early, because the mission list stays null
-        // then.
-        if (missionsUnlocked.Count > 0) {
+        // The mission list stays null when CheckMissionsUnlocked returned early.
+        if (missionsUnlocked != null && missionsUnlocked.Count > 0) {
             ShowNextMission();
         }
         else if (callback != null) callback();
