@@ -85,7 +85,11 @@ public class AdMessage : MonoBehaviour {
 		if(isAmazonBuild){
 			url = amazonURL;
 		}else{
+	#if UNITY_IPHONE
+			url = itunesURL;
+	#else
 			url = playstoreURL;
+	#endif
 		}
 		Application.OpenURL (url);
 	}

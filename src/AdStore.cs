@@ -72,7 +72,13 @@ public class AdStore : MonoBehaviour {
 		if(isAmazonBuild){
 			url = amazonURL;
 		}else{
+	#if UNITY_IPHONE
+			url = itunesURL;
+	#elif UNITY_WP8
+			url = windowsPhoneURL;
+	#else
 			url = playstoreURL;
+	#endif
 		}
 		Application.OpenURL (url);
 	}
