@@ -127,7 +127,7 @@ public class Hangar : MonoBehaviour {
 	public int SlotIndex{ get{ return slotIndex;} }
 
 	void Update(){
-        if (Input.GetKey(KeyCode.M)) {
+        if (Application.isEditor && Input.GetKey(KeyCode.M)) {
             Player.Instance.Score += 10000;
             AirplaneStore.Instance.UpdatePlayerMoney();
         }
