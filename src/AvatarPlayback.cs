@@ -24,10 +24,12 @@ public class AvatarPlayback : MonoBehaviour
 
 	void Awake()
 	{
-		// A second instance destroys its own object but still overwrites the static reference, so
-		// the newest instance wins.
+		// A second instance destroys its own object and leaves the first one as the instance.
 		if(instance!=null)
+		{
             Destroy(gameObject);
+			return;
+		}
 
         instance = this;
 		

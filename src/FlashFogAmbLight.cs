@@ -24,7 +24,10 @@ public class FlashFogAmbLight : MonoBehaviour
 	void Awake ()
 	{
 		if (instance != null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	}
 	

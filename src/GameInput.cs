@@ -26,10 +26,11 @@ public class GameInput : MonoBehaviour
 	public static GameInput Instance { get { return instance; } }
 	void Awake ()
 	{
-		// A second GameInput destroys its own object, though instance still moves to the new one.
+		// A second GameInput destroys its own object and the first one stays the instance.
 		if( instance != null )
 		{
 			Destroy(gameObject);
+			return;
 		}
 		instance = this;
 	}

@@ -25,7 +25,10 @@ public class MovementEffect : MonoBehaviour
 	void Awake ()
 	{
 		if (instance != null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 	}

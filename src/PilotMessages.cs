@@ -85,6 +85,7 @@ public class PilotMessages : MonoBehaviour
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;

@@ -47,10 +47,10 @@ public class UIManager : MonoBehaviour {
     #region Unity Methods
 	// Use this for initialization
 	void Awake() {
-		// A duplicate's GameObject is destroyed, but instance is still set to the newer object
-		// afterwards.
+		// A duplicate's GameObject is destroyed and the first instance is kept.
 		if (instance != null) {
 			Destroy(gameObject);
+			return;
 		}
 
 		instance = this;
