@@ -65,11 +65,11 @@ public class HUD : MonoBehaviour {
 	
 	void Awake()
 	{
-		// A second HUD destroys its own GameObject, but instance is still reassigned to it on the
-		// next line.
+		// A second HUD destroys its own GameObject and the first one stays the instance.
 		if(instance != null)
 		{
 			GameObject.Destroy(gameObject);
+			return;
 		}
 		instance = this;
 	}
@@ -335,12 +335,11 @@ public class HUD : MonoBehaviour {
 
 	public void ConstantWarning()
 	{
-		// The constant warning overrides any message on screen by hiding the current pair. The
-		// coroutine still running for that message keeps driving currentSprite, which now points
-		// at warningPair.
+		// The constant warning overrides any message on screen: the coroutine of that message is
+		// stopped and its pair hidden, so it cannot later hide the warning or clear showMessage.
 		if (constant || !enabled) { return ; }
 
-		if (showMessage) { currentSprite.Hide(); }
+		if (showMessage) { StopCoroutine("ShowMessage"); StopCoroutine("ShowBlinkingMessage"); currentSprite.Hide(); }
 		showMessage = true;
 		constant = true;
 

@@ -68,6 +68,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheAirDefenceWarningOutlastsTheBlinkingWarning () {
+			using (var host = new HostRun()) {
+				// One wide loop, then north: the plane enters the air-defence zone while the bomber
+				// warning still blinks; the zone's warning stays on after that blink would end.
+				string screen = host.Run("hold 253 538; wait 16.45; release; wait 14.5; show", "Mission2");
+				Assert.Contains("sprite-ui text \"Warning\"", screen);
+			}
+		}
+
+		[Fact]
 		public void EscapePausesAndQuitGoesToTheTitle () {
 			using (var host = new HostRun()) {
 				string output = host.Run("wait 1; key Escape; show; wait 2; show; click Canvas/PauseMenu/Options; toggle Tilt; tap 512 441; show; "
