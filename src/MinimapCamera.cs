@@ -24,6 +24,7 @@ public class MinimapCamera : MonoBehaviour {
 	void Awake() {
 		if (instance) {
 			Destroy(gameObject);
+			return;
 		}
 		instance = this;
 	}
@@ -54,9 +55,8 @@ public class MinimapCamera : MonoBehaviour {
 		showCamera = !showCamera;
 		
 		
-		// Flipping enabled rather than setting it from showCamera means a toggle while paused
-		// leaves the two flags out of step.
-		minimapCamera.enabled = !minimapCamera.enabled;
+		// Set from showCamera, so a toggle while paused keeps the two in step.
+		minimapCamera.enabled = showCamera;
 	}
 	
 	/// <summary>

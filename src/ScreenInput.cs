@@ -331,11 +331,11 @@ public class ScreenInput : MonoBehaviour {
 	
 	#region MachineGun Button
 	void MachineGunEnter (UIButton btn) {
-		machineOn ();
+		if (machineOn != null) machineOn ();
 	}
 	
 	void MachineGunExit (UIButton btn) {
-		machineOff();
+		if (machineOff != null) machineOff();
 	}
 	#endregion
 	
@@ -418,7 +418,7 @@ public class ScreenInput : MonoBehaviour {
 	
 	private void SetDelegadesActions() {
 		// machineOn and machineOff are only set when a "Player" object exists. Without one, the
-		// machine gun handlers would call null delegates.
+		// machine gun handlers do nothing.
 		GameObject o = GameObject.Find("Player") as GameObject;
 		
 		if (o){

@@ -33,6 +33,8 @@ public class TextureAnim : MonoBehaviour
 	
 	public IEnumerator CPlay ()
 	{
+		if (offsets.Length == 0)
+			yield break;
 		while (true)
 		{
 			for (int i=0; i<offsets.Length; i++)

@@ -42,11 +42,11 @@ public class TouchButton {
 	#endregion
 
 	public void CheckTouch(UnityEngine.Touch tch) {
-		// Once pressed, only the same finger can release the button, by lifting or by sliding
-		// outside the area.
+		// Once pressed, only the same finger can release the button, by lifting, by a cancelled
+		// touch or by sliding outside the area.
 		if (pressed) {
 			if (touch.fingerId == tch.fingerId) {
-				if (tch.phase == TouchPhase.Ended) {
+				if (tch.phase == TouchPhase.Ended || tch.phase == TouchPhase.Canceled) {
 					OnExit();
 				}
 				else if (!area.Contains(tch.position)) {

@@ -56,6 +56,7 @@ public class TouchJoystick : MonoBehaviour {
 						break;
 					
 					case TouchPhase.Ended:
+					case TouchPhase.Canceled:
 						TouchEnded(touches[i]);
 						break;
 				}
@@ -88,7 +89,8 @@ public class TouchJoystick : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the claiming finger releases the joystick, and the knob snaps back to centre.
+	/// Only the claiming finger releases the joystick, by lifting or by a cancelled touch, and the
+	/// knob snaps back to centre.
 	/// </summary>
 	void TouchEnded (Touch touch) {
 		if (touch.fingerId == fingerID) {
