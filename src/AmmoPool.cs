@@ -36,11 +36,11 @@ public class AmmoPool : MonoBehaviour
 
     void Awake()
     {
-        // When a second pool wakes, its own object is destroyed, but this Awake still runs to the
-        // end and takes over the static instance.
+        // A second pool destroys its own object and leaves the static instance to the first.
         if (Instance != null)
         {
             Destroy(gameObject);
+            return;
         }
 
         instance = this;
@@ -114,9 +114,10 @@ public class AmmoPool : MonoBehaviour
     public void PushEnemyBullet(BulletController bullet)
     {
         // Once DestroyBullets has run, the queues are empty and stay unused, so bullets coming
-        // back are destroyed here instead.
+        // back are destroyed here instead, and no longer updated.
         if(!enabled)
         {
+            liveBullets.Remove(bullet);
             Destroy(bullet.gameObject);
             return;
         }
@@ -141,6 +142,7 @@ public class AmmoPool : MonoBehaviour
     {
         if(!enabled)
         {
+            liveBullets.Remove(bullet);
             Destroy(bullet.gameObject);
             return;
         }

@@ -36,7 +36,10 @@ public class ExplosionPool : MonoBehaviour
 	void Awake ()
 	{
 		if (instance != null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	}
 	

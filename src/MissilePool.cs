@@ -62,8 +62,8 @@ public class MissilePool : MonoBehaviour {
     // Monobehaviour
     //=================================
     void Awake() {
-        // A second pool destroys its own object, but the next line still makes it the instance.
-        if (instance != null) Destroy(this.gameObject);
+        // A second pool destroys its own object and leaves the instance to the first.
+        if (instance != null) { Destroy(this.gameObject); return; }
         instance = this;
     }
 
@@ -132,8 +132,7 @@ public class MissilePool : MonoBehaviour {
 
         //Enemy Simple Setup
         enemySimple = new List<MissileControllerAI>();
-        // This buffer is filled with maxBombs, 5, enemy missiles.
-        for (int i = 0; i < maxBombs; i++) {
+        for (int i = 0; i < maxEnemySimple; i++) {
             var go = Instantiate(enemySimplePref, transform.position, Quaternion.identity) as GameObject;
             go.transform.parent = transform;
             enemySimple.Add(go.GetComponent<MissileControllerAI>());
@@ -143,8 +142,8 @@ public class MissilePool : MonoBehaviour {
 
     IEnumerator LazyUpdate() {
         while (true) {
-            for(int i = 0; i< liveMissiles.Count; i++) {
-                // Index loop because missiles can return to the buffer during an update and shrink
+            for(int i = liveMissiles.Count - 1; i >= 0; i--) {
+                // Backwards, because missiles can return to the buffer during an update and shrink
                 // the list.
                 liveMissiles[i].OnUpdate(interval);
             }
@@ -158,7 +157,7 @@ public class MissilePool : MonoBehaviour {
 
     //Fixed Update instead of lazy.
     void FixedUpdate() {
-        for (int i = 0; i < liveMissiles.Count; i++) {
+        for (int i = liveMissiles.Count - 1; i >= 0; i--) {
             liveMissiles[i].OnUpdate(Time.deltaTime);
         }
     }
