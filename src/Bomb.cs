@@ -52,9 +52,8 @@ public class Bomb : MissileController
 			// Unparented so the overhead camera stays over the target, not the falling bomb.
 			camObj.parent=null;
 			camObj.transform.position=target.position;
-			// Height above target is target.y plus camHeigth added to target.position, so the y
-			// offset counts target.y twice.
-			camObj.transform.position+=Vector3.up*(target.position.y+camHeigth);
+			// camHeigth above the target.
+			camObj.transform.position+=Vector3.up*camHeigth;
 			camObj.eulerAngles=new Vector3(90,0,0);
 			
 			camObj.gameObject.SetActive(true);

@@ -61,8 +61,7 @@ public class BombController : MonoBehaviour
 		RaycastHit hit;
 		if(Physics.Linecast(oldPosition,transform.position,out hit, mask))
 		{									
-			// Explodes only on a linecast hit at or below y 0; hits higher up are passed through.
-			if(transform.position.y<=0)
+			// Explodes on the first linecast hit, at any height.
 			{		
 				// The effect sits at the aim point, not at where the bomb is.
 				Transform hitEffect=Instantiate(explosionPrefab.transform,impactPoint,Quaternion.FromToRotation(Vector3.up, hit.normal)) as Transform;

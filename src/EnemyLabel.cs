@@ -128,7 +128,8 @@ public class EnemyLabel : MonoBehaviour
 				NearestTarget();
 			}
 		}
-		else
+		
+		// A touch or the key switches targets, with or without one selected.
 		{
 			Touch t;
 			int w = (int)(Screen.width *0.5f);
@@ -353,7 +354,6 @@ public class EnemyLabel : MonoBehaviour
 		DamageReceiver dmgRec = enemy.GetComponent<DamageReceiver>();
 		
 		go.transform.position += Vector3.up *70;
-		spriteList.Add(sprite);
 	}
 	
 	private void ClearSprites()
@@ -488,7 +488,10 @@ public class EnemyLabel : MonoBehaviour
 		if(isTargetLocked)
 		{
 			if(lockSprite != null)
+			{
+				Destroy(lockSprite.client);
 				CSpriteManager.Instance.RemoveSprite(lockSprite);
+			}
 			
 			lockSprite = null;
 			return;

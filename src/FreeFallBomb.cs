@@ -32,8 +32,7 @@ public class FreeFallBomb : MonoBehaviour
 	
 		camObj.parent=null;
 		camObj.transform.position=target;
-		// As in Bomb, the height adds target.y on top of the target position.
-		camObj.transform.position+=Vector3.up*(target.y+camHeigth);
+		camObj.transform.position+=Vector3.up*camHeigth;
 		camObj.eulerAngles=new Vector3(90,0,0);
 		
 		if(lastActive)

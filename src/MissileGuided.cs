@@ -22,6 +22,7 @@ public class MissileGuided : MonoBehaviour
 	{
 		target = MoverController.Instance.transform;
 		follow = true;
+		StartCoroutine("WaitAndDie");
 	}
 
 	void Update () 
@@ -34,7 +35,7 @@ public class MissileGuided : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Never started here, so lifeTime has no effect unless something else starts it.
+	/// Started at Start, so the missile detonates after lifeTime if it hits nothing.
 	/// </summary>
 	IEnumerator WaitAndDie()
 	{
@@ -64,6 +65,8 @@ public class MissileGuided : MonoBehaviour
 			hitted=true;
 		}
 		
+		// Any contact detonates it only once.
+		hitted=true;
 		Detonate();		
 	}
 }

@@ -9,6 +9,7 @@ public class MissileTrailNoParticle : MissileTrail {
     public GameObject go;
 
     public MissileTrailNoParticle(uint id, GameObject go, Transform parent) {
+        this.id = id;
         this.go = go;
         renderer = go.GetComponent<TrailRenderer>();
         transf = go.transform;
