@@ -22,7 +22,6 @@ public class MissileGuided : MonoBehaviour
 	{
 		target = MoverController.Instance.transform;
 		follow = true;
-		StartCoroutine("WaitAndDie");
 	}
 
 	void Update () 
@@ -35,7 +34,7 @@ public class MissileGuided : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Started at Start, so the missile detonates after lifeTime if it hits nothing.
+	/// Never started here, so lifeTime has no effect unless something else starts it.
 	/// </summary>
 	IEnumerator WaitAndDie()
 	{
