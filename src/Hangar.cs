@@ -77,8 +77,10 @@ public class Hangar : MonoBehaviour {
 	/// overwrites the static reference, so Instance points at the newest one.
 	/// </summary>
 	void Awake () {
-		if( instance != null)
+		if( instance != null) {
 			Destroy( gameObject);
+			return;
+		}
 
 		instance = this;		
 	}

@@ -121,10 +121,12 @@ public class WeaponsStore : MonoBehaviour {
 		}
 
 		void Awake() {
-				// Only one store is kept. A later copy destroys itself, but the instance field is
-				// still set to the new one.
-				if (instance)
+				// Only one store is kept. A later copy destroys itself and leaves the instance field
+				// to the first.
+				if (instance) {
 						Destroy(gameObject);
+						return;
+				}
 
 				instance = this;
 		}
