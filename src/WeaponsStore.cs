@@ -433,11 +433,18 @@ public class WeaponsStore : MonoBehaviour {
 						// Only raises ammo, never lowers it. An aircraft already above half keeps
 						// what it has.
 						if (ammo.amount <= halfAmmo) {
-								// When half rounds to 0, the weapon still gets 1 round, unless
-								// its maxAmount is 0.
-								ammo.amount = halfAmmo == 0 ? Mathf.Min(1, ammo.maxAmount) : halfAmmo;
+								ammo.amount = FreeRounds(ammo);
 						}
 				}
+		}
+
+		/// <summary>
+		/// The free aircraft's free rounds: half of maxAmount, or 1 when half rounds to 0, unless
+		/// maxAmount is 0.
+		/// </summary>
+		private int FreeRounds(CAmmoContainer ammo) {
+				int halfAmmo = (int)(ammo.maxAmount * 0.5f);
+				return halfAmmo == 0 ? Mathf.Min(1, ammo.maxAmount) : halfAmmo;
 		}
 
 		public void Back() {
@@ -662,9 +669,9 @@ public class WeaponsStore : MonoBehaviour {
 				if (weapons[selectedIndx].amount > 0) {
 						weapons[selectedIndx].amount--;
 						// Selling refunds the full price, so buying and selling a unit leaves
-						// money unchanged. The free aircraft's free rounds (see SetHalfAmmo)
+						// money unchanged. The free aircraft's free rounds (see FreeRounds)
 						// are taken back without a refund.
-						if (Hangar.Instance.SlotIndex != StateKeeper.Instance.freeAirplane || weapons[selectedIndx].amount >= Mathf.Max(1, (int)(weapons[selectedIndx].maxAmount * 0.5f)))
+						if (Hangar.Instance.SlotIndex != StateKeeper.Instance.freeAirplane || weapons[selectedIndx].amount >= FreeRounds(weapons[selectedIndx]))
 								localPlayer.Score += weapons[selectedIndx].price;
 
 						AirplaneStore.Instance.UpdatePlayerMoney();
