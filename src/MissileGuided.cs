@@ -61,7 +61,6 @@ public class MissileGuided : MonoBehaviour
 		if(other.CompareTag("DestructiveCollider"))
 		{
 			AirplaneMotion.Instance.ApplyDamage(damage); 
-			hitted=true;
 		}
 		
 		// Any contact detonates it only once.
