@@ -15,6 +15,11 @@ namespace Game.Tests
 		/// <summary>Environment variables for the host process.</summary>
 		public readonly System.Collections.Generic.Dictionary<string, string> Env = new System.Collections.Generic.Dictionary<string, string>();
 
+		/// <summary>Points the game's statistics server and its country lookup at ports on loopback.</summary>
+		public void ServersAt (int stats, int lookup) {
+			Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + stats + ",freegeoip.net=127.0.0.1:" + lookup;
+		}
+
 		public string Run (string commands, string scene = null) {
 			string hostDll = Path.Combine(AppContext.BaseDirectory, "host.dll");
 			var psi = new ProcessStartInfo("dotnet") {

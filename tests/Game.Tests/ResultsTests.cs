@@ -24,7 +24,7 @@ namespace Game.Tests
 			int port = HostRun.FreePort();
 			using (var server = new StatsServer.Server(port, null))
 			using (var host = new HostRun()) {
-				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + port;
+				host.ServersAt(port, port);
 				File.WriteAllText(host.Prefs, "exist0=i:1\n0score=i:1000\n");
 				string[] shows = host.Run(ToHangar + "; " + TakeOff + "; " + WinMission1 + "; wait 3; tap 512 384; wait 1; tap 512 384; wait 1; tap 512 384; wait 1").Split("== screen:");
 				Assert.Contains("\"Operation Iron Valley\\n\\nMission clear\"", shows[3]);

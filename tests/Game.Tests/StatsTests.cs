@@ -10,7 +10,7 @@ namespace Game.Tests
 			int port = HostRun.FreePort();
 			using (var server = new StatsServer.Server(port, null))
 			using (var host = new HostRun()) {
-				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + port;
+				host.ServersAt(port, port);
 				host.Run("wait 1");
 				string login = Assert.Single(server.Lines);
 				Assert.StartsWith("login.php device={", login);
@@ -33,7 +33,7 @@ namespace Game.Tests
 					t.Result.Response.OutputStream.Write(html, 0, html.Length);
 					t.Result.Response.Close();
 				}, System.Threading.Tasks.TaskContinuationOptions.OnlyOnRanToCompletion);
-				host.Env["GAME_SERVER_HOSTS"] = "www.flightstats.example=127.0.0.1:" + port + ",freegeoip.net=127.0.0.1:" + pagePort;
+				host.ServersAt(port, pagePort);
 				host.Run("wait 1");
 				Assert.StartsWith("login.php device={", Assert.Single(server.Lines));
 			}
