@@ -85,35 +85,34 @@ public class PlaneManager : MonoBehaviour
     {
 		Debug.Log(id);
         // Ids are matched against each prefab's id field; the list index is what gets returned.
-        int auxId = CheckIDExists(id);
-        if (auxId < 0)
+        int index = CheckIDExists(id);
+        if (index < 0)
         {
             Debug.LogError("AirplaneID dont exist :" + id);
             return null;
         }
         GameObject toReturn;
-        toReturn = Instantiate(Airplanes[auxId], transform.position + Airplanes[auxId].transform.position, transform.rotation) as GameObject;
+        toReturn = Instantiate(Airplanes[index], transform.position + Airplanes[index].transform.position, transform.rotation) as GameObject;
         toReturn.transform.parent = transform;
         airplane = toReturn.GetComponent<Airplane>();
         // The spawned copy stores the list index, not the requested id, so AdjustedVectorPos can
         // index Airplanes with it.
-        airplane.id = auxId;
+        airplane.id = index;
         return toReturn;
     }
 
 
     public Airplane InstantiateComp(int id)
     {
-        int auxId = CheckIDExists(id);
-        if (auxId < 0)
+        int index = CheckIDExists(id);
+        if (index < 0)
         {
             Debug.LogError("AirplaneID dont exist :" + id);
             return null;
         }
         GameObject toReturn;
-        toReturn = Instantiate(Airplanes[auxId]) as GameObject;
-        Airplane airp = toReturn.GetComponent<Airplane>();
-        return airp;
+        toReturn = Instantiate(Airplanes[index]) as GameObject;
+        return toReturn.GetComponent<Airplane>();
     }
 
     public int CheckIDExists(int id)
@@ -142,14 +141,14 @@ public class PlaneManager : MonoBehaviour
 
     public Airplane GetAirplaneComp(int id)
     {
-        int auxId = CheckIDExists(id);
-        if (auxId == -1)
+        int index = CheckIDExists(id);
+        if (index == -1)
         {
             return null;
         }
         else
         {
-            return (Airplanes[auxId].GetComponent<Airplane>());
+            return (Airplanes[index].GetComponent<Airplane>());
         }
     }
 
@@ -167,13 +166,13 @@ public class PlaneManager : MonoBehaviour
 
     public GameObject GetAirplaneObjByID(int id)
     {
-        int auxId = CheckIDExists(id);
-        if (auxId < 0)
+        int index = CheckIDExists(id);
+        if (index < 0)
         {
             Debug.LogError("Invalid Airplane ID: " + id);
             return null;
         }
-        return Airplanes[auxId];
+        return Airplanes[index];
     }
 
     public Vector3 AdjustedVectorPos()
