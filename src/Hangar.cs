@@ -340,7 +340,7 @@ public class Hangar : MonoBehaviour {
 	/// flew.
 	/// </summary>
 	void LeaveToMission () {
-		Player.Instance.PlaneIndex = (int)(slots[slotIndex].AirplaneId); 
+		Player.Instance.PlaneIndex = slots[slotIndex].AirplaneId; 
 		Player.Instance.SlotIndex = slotIndex;
         Player.Instance.Save();
         Application.LoadLevel("LoadingScreen");

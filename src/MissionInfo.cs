@@ -126,7 +126,7 @@ public class MissionInfo : MonoBehaviour {
 			res += p.MissionRank(missID);
 		}
 
-		res = res / (float)mission.PreRequisite.Count;
+		res = res / mission.PreRequisite.Count;
 
 		Debug.Log("Score ratio: " + res);
 

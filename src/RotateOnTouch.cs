@@ -30,7 +30,7 @@ public class RotateOnTouch : MonoBehaviour
 		this.touchAreaRct = RectUtility.PropToRect(this.touchAreaProp);
 		// Flips the rect's y so it matches touch coordinates, which count from the bottom of the
 		// screen.
-		this.touchAreaRct.y = (float)Screen.height - this.touchAreaRct.y - this.touchAreaRct.height;
+		this.touchAreaRct.y = Screen.height - this.touchAreaRct.y - this.touchAreaRct.height;
 		this.rotate = false;
 		base.transform.Rotate(Vector3.up * this.startRotation);
 	}
