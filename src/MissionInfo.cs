@@ -216,9 +216,9 @@ public class MissionInfo : MonoBehaviour {
 	}
 	
 	void ShowExtraMissionMessage() {
-		string str1 = Localization.GlobalStr("FREE_EXTRAMSG"); 
-		string str2 = Localization.GlobalStr("FREE_ULK_MIS");
-		WindowMessage.Instance.Show(str2, str1, null);
+		string message = Localization.GlobalStr("FREE_EXTRAMSG"); 
+		string title = Localization.GlobalStr("FREE_ULK_MIS");
+		WindowMessage.Instance.Show(title, message, null);
 	}
 
 	public void CenterSpot() {

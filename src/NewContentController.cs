@@ -51,10 +51,10 @@ public class NewContentController : MonoBehaviour {
         CheckMissionsUnlocked();
         CheckAirplaneUnlocked();
 
-        bool ret = missionsUnlocked != null && missionsUnlocked.Count > 0;
-        bool ret2 = airplanesUnlocked != null && airplanesUnlocked.Count > 0;
+        bool missionUnlocked = missionsUnlocked != null && missionsUnlocked.Count > 0;
+        bool airplaneUnlocked = airplanesUnlocked != null && airplanesUnlocked.Count > 0;
 
-        return ret2 || ret;
+        return airplaneUnlocked || missionUnlocked;
     }
 
     public void ShowNewContent(NewContentWindow.WindowAction call) {
@@ -169,17 +169,17 @@ public class NewContentController : MonoBehaviour {
 
 
     bool CheckExtraMission(Mission mission) {
-        float way = 0;
+        float rankSum = 0;
         Player p = Player.Instance;
         if (!CheckMissionPass(mission)) return false;
 
         for (int i = 0; i < mission.PreRequisite.Count; i++) {
-            way += p.MissionRank(mission.PreRequisite[i]);
+            rankSum += p.MissionRank(mission.PreRequisite[i]);
         }
 
         // Average rank of the prerequisites; it must be exactly 4, for example ranks 4 and 4 give
         // 8 / 2 = 4, while 4 and 3 give 3.5.
-        float score = way / mission.PreRequisite.Count;
+        float score = rankSum / mission.PreRequisite.Count;
         Debug.Log("Score ratio: " + score);
         return score == 4;
     }
