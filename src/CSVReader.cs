@@ -78,15 +78,14 @@ public class CSVReader
             if (values.Length == 0 || values[0] == "") continue;
 
             string key = values[0];
-            Dictionary<string, string> auxDict = new Dictionary<string, string>();
+            Dictionary<string, string> row = new Dictionary<string, string>();
             for (var j = 1; j < header.Length && j < values.Length; j++) {
                 string value = values[j];
                 value = value.TrimStart(TRIM_CHARS).TrimEnd(TRIM_CHARS).Replace("\\", "");
-                string header_key = header[j];
-                auxDict.Add(header_key, value);
+                row.Add(header[j], value);
             }
             // A key that appears twice throws, because Dictionary.Add rejects duplicates.
-            dict.Add(key, auxDict);
+            dict.Add(key, row);
         }
         return dict;
     }

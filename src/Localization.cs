@@ -56,13 +56,13 @@ public class Localization {
         if (!dict["MENU_THIS_LANGUAGE"].ContainsKey(lang)) {
             lang = "en-US";
             Debug.Log(lang + " not found in db. Using en-US");
-            string tes = string.Empty;
+            string keyList = string.Empty;
 
             // Despite the log, this lists row keys, not language codes.
             foreach (string k in dict.Keys) {
-                tes += k + " ";
+                keyList += k + " ";
             }
-            Debug.Log(tes);
+            Debug.Log(keyList);
         }
 
         globalStrings = dict;
@@ -74,12 +74,12 @@ public class Localization {
         if (!dict["MENU_THIS_LANGUAGE"].ContainsKey(lang)) {
             lang = "en-US";
             Debug.Log(lang + " not found in db. Using en-US");
-            var tes = "Language Available: ";
+            var keyList = "Language Available: ";
 
             foreach (string k in dict.Keys) {
-                tes += k + " ";
+                keyList += k + " ";
             }
-            Debug.Log(tes);
+            Debug.Log(keyList);
         }
         airpStrings = dict;
     }
