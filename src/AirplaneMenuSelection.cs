@@ -177,8 +177,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
     }
 
     IEnumerator BtnAnim() {
-        UIButton tmpBtn = buttons[selectedIndex];
-        tmpBtn.scaleTo(animationTime, new Vector3(1.5f, 1.5f, 1.5f), Easing.Linear.easeIn);
+        buttons[selectedIndex].scaleTo(animationTime, new Vector3(1.5f, 1.5f, 1.5f), Easing.Linear.easeIn);
 
         yield return new WaitForSeconds(animationTime);
 

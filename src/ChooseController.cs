@@ -67,8 +67,7 @@ public class ChooseController : MonoBehaviour
 
 		msg = Localization.GlobalStr("PROF_CHOOSE_CTRL");
 
-		int fntSz = (int)(textProp * Screen.height);
-		textStyle.fontSize = fntSz;
+		textStyle.fontSize = (int)(textProp * Screen.height);
 		
 		// Hidden until Show.
 		enabled = false;

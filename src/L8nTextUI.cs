@@ -19,9 +19,7 @@ public class L8nTextUI : MonoBehaviour {
         }
 
         // Later language switches do not update this label unless the scene is reloaded.
-        string value = Localization.GlobalStr(strTag);
-
-        text.text = value;
+        text.text = Localization.GlobalStr(strTag);
 
     }
 }
