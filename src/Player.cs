@@ -226,7 +226,7 @@ public class Player
 	{
 		get
 		{
-			return !(this.currentMission == null) && this.currentMission.lostAirplane;
+			return this.currentMission != null && this.currentMission.lostAirplane;
 		}
 	}
 
@@ -356,7 +356,7 @@ public class Player
 		// A profile with no saved score starts with no money.
 		this.score = PlayerPrefs.GetInt(string.Empty + this.id + "score", 0);
 		// Any non-zero stored value counts as finished.
-		this.finishedTheGame = (PlayerPrefs.GetInt(string.Empty + this.id + "finishedGame", 0) != 0 || false);
+		this.finishedTheGame = PlayerPrefs.GetInt(string.Empty + this.id + "finishedGame", 0) != 0;
 		if (StateKeeper.Instance.CheatMoney)
 		{
 			this.score = 5000000;
@@ -536,10 +536,9 @@ public class Player
 			text = string.Empty;
 			foreach (CAmmoContainer cammoContainer in this.ammo)
 			{
-				string previous = text;
 				text = string.Concat(new object[]
 				{
-					previous,
+					text,
 					cammoContainer.aName,
 					": ",
 					cammoContainer.amount,
