@@ -62,15 +62,15 @@ public class About : MonoBehaviour {
 		logoRct = RectUtility.PropToRectHSqr(logoProp);
 		logoRct.x = (Screen.width*0.5f) - logoRct.width*0.5f;
 
-		float val = btnProp * Screen.height;
-		btnRct = new Rect(0, 0, val, val);
+		float btnSide = btnProp * Screen.height;
+		btnRct = new Rect(0, 0, btnSide, btnSide);
 		// spacing changes here from a fraction of screen height into pixels. Running Start again
 		// would scale it twice.
 		spacing *= Screen.height;
 		btnRct.y = btnLinksH*Screen.height;
 		// Centres a row of four buttons and three gaps by starting two widths and one and a half
-		// gaps left of centre. Example: 1000 px wide, val 80, spacing 20 gives 500 - 160 - 30 = 310.
-		startBtnPos = (Screen.width*0.5f) - val*2.0f - spacing*1.5f;
+		// gaps left of centre. Example: 1000 px wide, btnSide 80, spacing 20 gives 500 - 160 - 30 = 310.
+		startBtnPos = (Screen.width*0.5f) - btnSide*2.0f - spacing*1.5f;
 
 		linkBtnRct = RectUtility.PropToRect(linkBtnProp);
 		linkBtnRct.x = (Screen.width*0.5f) - linkBtnRct.width*0.5f;

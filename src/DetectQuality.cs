@@ -78,18 +78,18 @@ public class DetectQuality : MonoBehaviour
 	{		
 		sampledFrames = new float[MAX_SAMPLES];
 		
-		float count = 0;
+		float fps = 0;
 		
 		for (int i=0; i<MAX_SAMPLES; i++)
 		{
 			// Waits one frame first, so each of the 128 samples covers a whole frame.
 			yield return 0;
 		
-			count = 1/Time.deltaTime;
+			fps = 1/Time.deltaTime;
 			
-			sampledFrames[i] = count;
+			sampledFrames[i] = fps;
 			
-			label = "FPS: " + count;
+			label = "FPS: " + fps;
 		}
 		
 		SetQuality(CalcMediumFPS());

@@ -46,10 +46,10 @@ public class FadeInOut : MonoBehaviour
 
         alpha = Mathf.Clamp01(alpha);
 
-        Color colorAux = GUI.color;
+        Color color = GUI.color;
 
-        colorAux.a = alpha;
-        GUI.color = colorAux;
+        color.a = alpha;
+        GUI.color = color;
 
         GUI.depth = drawDepth;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);
