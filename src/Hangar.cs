@@ -102,7 +102,7 @@ public class Hangar : MonoBehaviour {
         SetupButtons();
 		ShowBriefing();
         Player p = Player.Instance;
-        int pId = p.PlaneIndex;
+        int planeIndex = p.PlaneIndex;
         int index = p.SlotIndex;
         // The free airplane id is used as a slot index here, so it must be below the number of
         // airplanes or this throws.
@@ -114,7 +114,7 @@ public class Hangar : MonoBehaviour {
         }
         // The player's last plane is spawned again unless it was lost, except that the free plane
         // always comes back.
-        if (!p.LostAirplane || pId == freePlaneId) {
+        if (!p.LostAirplane || planeIndex == freePlaneId) {
             Debug.Log(slotIndex);
             AirplaneStore.Instance.InstantiatePlane(index);
         }
