@@ -300,7 +300,7 @@ public class AirplaneStore : MonoBehaviour
 
 		//Create description text
 		uiText				= new UIText(toolkitText, "Arimo", "Arimo_0.png");
-		uiText.wrapMode		= UITextLineWrapMode.wrap;
+		uiText.wrapMode		= UITextLineWrapMode.MinimumLength;
 		uiText.lineWrapWidth= descriptTextProp.width;
 
 		descriptionTxt				= uiText.addTextInstance(
@@ -309,7 +309,7 @@ public class AirplaneStore : MonoBehaviour
 			(int) descriptTextProp.y,
 			descriptTextProp.height * 0.0038f);
 		
-		descriptionTxt.verticalAlignMode	= UITextVerticalAlignMode.middle;
+		descriptionTxt.verticalAlignMode	= UITextVerticalAlignMode.Middle;
 		descriptionTxt.zIndex				= -10;
 		descriptionTxt.parentUIObject		= descriptionSpt;
 		descriptionTxt.positionCenter		();
@@ -367,15 +367,15 @@ public class AirplaneStore : MonoBehaviour
 			(int) priceTxtRct.y,
 			priceTxtRct.width * 0.004f);
 		priceText.zIndex				= -10;
-		priceText.alignMode				= UITextAlignMode.center;
-		priceText.verticalAlignMode		= UITextVerticalAlignMode.middle;
+		priceText.alignMode				= UITextAlignMode.Center;
+		priceText.verticalAlignMode		= UITextVerticalAlignMode.Middle;
 		priceText.parentUIObject		= priceSpt;
 		priceText.positionCenter		();
 		priceText.hidden = true;
 
 		//Create stats sprite
 		UIText bodyText		= new UIText(toolkitText, "Arimo", "Arimo_0.png");
-		bodyText.wrapMode	= UITextLineWrapMode.none;
+		bodyText.wrapMode	= UITextLineWrapMode.None;
 		infoSpt = airplaneIcons.addSprite(
 			"statsbg.png",
 			(int) infoRct.x,
@@ -394,8 +394,8 @@ public class AirplaneStore : MonoBehaviour
 			0,
 			0,
 			infoTextProp.height * 0.0035f);
-		infoTxt.alignMode			= UITextAlignMode.left;
-		infoTxt.verticalAlignMode	= UITextVerticalAlignMode.middle;
+		infoTxt.alignMode			= UITextAlignMode.Left;
+		infoTxt.verticalAlignMode	= UITextVerticalAlignMode.Middle;
 		infoTxt.hidden				= true;
 		infoTxt.zIndex				= -10;
 		infoTxt.parentUIObject		= infoSpt;
@@ -408,8 +408,8 @@ public class AirplaneStore : MonoBehaviour
 			0,
 			0,
 			infoTextProp.height * 0.0035f);
-		infoValueTxt.alignMode			= UITextAlignMode.right;
-		infoValueTxt.verticalAlignMode	= UITextVerticalAlignMode.middle;
+		infoValueTxt.alignMode			= UITextAlignMode.Right;
+		infoValueTxt.verticalAlignMode	= UITextVerticalAlignMode.Middle;
 		infoValueTxt.hidden				= true;
 		infoValueTxt.zIndex				= -10;
 		infoValueTxt.parentUIObject		= infoSpt;

@@ -86,7 +86,7 @@ public class BriefingScreen : MonoBehaviour
 		msgBGSpt.hidden = true;
 
 		UIText text = new UIText(toolkitText, "Arimo", "Arimo_0.png");
-		text.wrapMode = UITextLineWrapMode.Wrap;
+		text.wrapMode = UITextLineWrapMode.MinimumLength;
 		text.lineWrapWidth = msgPosRct.width;
 		// Text scale follows the height of the message area.
 		msgTxt = text.addTextInstance(" teste ", (int)msgPosRct.x, (int)msgPosRct.y, msgPosRct.height * 0.0035f);

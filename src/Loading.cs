@@ -45,10 +45,10 @@ public class Loading : MonoBehaviour {
 		textBg.positionFromCenter(.2f, 0.0f);
 
 		UIText label = new UIText(UIManager.Instance.uiText, "Arimo", "Arimo_0.png");
-		label.alignMode = UITextAlignMode.CENTER;
-		label.wrapMode = UITextLineWrapMode.TEXT_WRAP_TO_WHITESPACE;
+		label.alignMode = UITextAlignMode.Center;
+		label.wrapMode = UITextLineWrapMode.MinimumLength;
 		label.lineWrapWidth = (msgPos.width - (0.1f * msgPos.width));
-		label.verticalAlignMode = UITextVerticalAlignMode.TEXT_VALIGN_MIDDLE;
+		label.verticalAlignMode = UITextVerticalAlignMode.Middle;
 		text = label.addTextInstance(" ", 0, 0, msgPos.height * 0.0045f);
 		text.parentUIObject = textBg;
 		text.zIndex = -10;

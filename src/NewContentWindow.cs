@@ -132,17 +132,17 @@ public class NewContentWindow : MonoBehaviour {
 		background.hidden = true;
 		
 		UIText text = new UIText(UIManager.Instance.uiText,"Arimo","Arimo_0.png");
-		text.wrapMode = UITextLineWrapMode.BREAKED_ON_LINE;
-		text.alignMode = UITextAlignMode.CENTER;
-		text.verticalAlignMode = UITextVerticalAlignMode.MIDDLE;
+		text.wrapMode = UITextLineWrapMode.MinimumLength;
+		text.alignMode = UITextAlignMode.Center;
+		text.verticalAlignMode = UITextVerticalAlignMode.Middle;
 		
 		// Wrap width comes from the background height in percent of the screen, e.g. 40 on a 1000
 		// px screen gives 400.
 		text.lineWrapWidth = bgPos.position.height*Screen.height*0.01f;
-		message = text.addTextInstance(msgText,0,0,textProp*background.height,-10,messageColor, UITextAlignMode.CENTER,UITextVerticalAlignMode.MIDDLE);
+		message = text.addTextInstance(msgText,0,0,textProp*background.height,-10,messageColor, UITextAlignMode.Center,UITextVerticalAlignMode.Middle);
 		message.positionFromTop(0.2f);
 		
-		title = text.addTextInstance(msgTitle, 0, 0, textProp*background.height,-10,titleColor, UITextAlignMode.CENTER, UITextVerticalAlignMode.MIDDLE);
+		title = text.addTextInstance(msgTitle, 0, 0, textProp*background.height,-10,titleColor, UITextAlignMode.Center, UITextVerticalAlignMode.Middle);
 		title.positionFromTop(0.12f);
 		title.hidden = true;
 		message.hidden = true;

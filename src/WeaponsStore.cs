@@ -284,7 +284,7 @@ public class WeaponsStore : MonoBehaviour {
 						(int)(planeIcnRct.y));
 
 				UIText txt = new UIText(textToolkit, "Arimo", "Arimo_0.png");
-				txt.wrapMode = UITextLineWrapMode.Word;
+				txt.wrapMode = UITextLineWrapMode.MinimumLength;
 				txt.lineWrapWidth = descriptTextProp.width;
 				txt.alignMode = UITextAlignMode.Center;
 
@@ -325,7 +325,7 @@ public class WeaponsStore : MonoBehaviour {
 				centerArrowRct.y += centerArrowRct.y * 2.0f;
 
 				txt = new UIText(textToolkit, "Arimo", "Arimo_0.png");
-				txt.wrapMode = UITextLineWrapMode.Word;
+				txt.wrapMode = UITextLineWrapMode.MinimumLength;
 				txt.lineWrapWidth = descriptTextProp.width;
 
 				infoTxt = txt.addTextInstance(string.Empty, (int)descriptTextProp.x, (int)descriptTextProp.y, (descriptTextProp.height * 0.0036f));
