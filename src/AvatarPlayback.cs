@@ -61,7 +61,7 @@ public class AvatarPlayback : MonoBehaviour
 		}
 		
 		uiText=new UIText(uiToolkitText,"Arimo","Arimo_0.png");
-		uiText.wrapMode=UITextLineWrapMode.WordWrap;
+		uiText.wrapMode=UITextLineWrapMode.MinimumLength;
 		// Wrap 15% short of the panel width, so text stays inside the background.
 		uiText.lineWrapWidth=textRct.width-textRct.width*0.15f;
     }

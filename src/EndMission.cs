@@ -247,10 +247,10 @@ public class EndMission : MonoBehaviour
 		backgroundSpt.hidden = true;
 
 		uiText = new UIText(UIManager.Instance.uiText, "Arimo", "Arimo_0.png");
-		uiText.alignMode = UITextAlignMode.LEFT;
+		uiText.alignMode = UITextAlignMode.Left;
 
 		uiTextCentered = new UIText(UIManager.Instance.uiText, "Arimo", "Arimo_0.png");
-		uiTextCentered.alignMode = UITextAlignMode.CENTER;
+		uiTextCentered.alignMode = UITextAlignMode.Center;
 
 		// From here on badgeProp holds pixels, not a proportion, so CreateUI must run only once.
 		badgeProp = backgroundRct.width * badgeProp;

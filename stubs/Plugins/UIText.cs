@@ -6,25 +6,19 @@ using UnityEngine;
 
 public enum UITextAlignMode
 {
-	Left, Center, Right,
-	left = Left, center = Center, right = Right,
-	LEFT = Left, CENTER = Center, RIGHT = Right
+	Left, Center, Right
 }
 
 public enum UITextVerticalAlignMode
 {
-	Top, Middle, Bottom,
-	middle = Middle, MIDDLE = Middle, TEXT_VALIGN_MIDDLE = Middle
+	Top, Middle, Bottom
 }
 
 /// <summary>None keeps each line whole; every other mode breaks lines between words to fit
 /// lineWrapWidth, and SpaceOrUnderscoreWrap also after an underscore.</summary>
 public enum UITextLineWrapMode
 {
-	None, MinimumLength, SpaceOrUnderscoreWrap,
-	none = None,
-	wrap = MinimumLength, Wrap = MinimumLength, Word = MinimumLength, WordWrap = MinimumLength,
-	BREAKED_ON_LINE = MinimumLength, TEXT_WRAP_TO_WHITESPACE = MinimumLength
+	None, MinimumLength, SpaceOrUnderscoreWrap
 }
 
 /// <summary>Glyph advances and line height of a bitmap font, in pixels at text scale 1.</summary>
