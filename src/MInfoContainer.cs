@@ -29,8 +29,7 @@ public class MInfoContainer : MonoBehaviour {
 
 			MInfo mi = missionInfos[i];
 			GameObject go = Instantiate (mInfoPref, mi.transform.position, mi.transform.rotation) as GameObject;
-			Transform goTfm = go.transform;
-			goTfm.parent = parentTfm;
+			go.transform.parent = parentTfm;
 			
 			mInfos[i] = go.GetComponent<MissionInfo>();
 			mInfos[i].earth = earth;
