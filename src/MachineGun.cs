@@ -24,7 +24,7 @@ public class MachineGun : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		gunAudio = transform.Find("MachinegunAudio").GetComponent<AudioSource>() as AudioSource;
+		gunAudio = transform.Find("MachinegunAudio").GetComponent<AudioSource>();
 		if(!StateKeeper.Instance.SoundOn)
 			gunAudio.mute = true;
 		// One clip is loaded at start; clips is remembered in originalClips as the starting count.
