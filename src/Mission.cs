@@ -95,8 +95,7 @@ public class Mission : MonoBehaviour {
 			if(enemiesKilled == 0 || totalEnemies == 0)
 				return 0;
 				
-			float prop = (float) enemiesKilled / (float) totalEnemies;
-			return prop;
+			return enemiesKilled / totalEnemies;
 		}	
 	}
 	// Use this for initialization
@@ -169,11 +168,11 @@ public class Mission : MonoBehaviour {
 			}
 			else
 			{
-				MissionTarget dmg2 = enemy[i].GetComponent<MissionTarget>();
-				if(dmg2 != null && dmg2.isMissionTarget)
+				MissionTarget missionTarget = enemy[i].GetComponent<MissionTarget>();
+				if(missionTarget != null && missionTarget.isMissionTarget)
 				{
-					if(!targets.Contains(dmg2))
-						targets.Add(dmg2);
+					if(!targets.Contains(missionTarget))
+						targets.Add(missionTarget);
 				}
 			}
 		}
