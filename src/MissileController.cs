@@ -171,9 +171,9 @@ public class MissileController : MonoBehaviour
 	
 	protected virtual void TargetHit(Vector3 pos,Quaternion rot, GameObject hitObj)
 	{
-		DamageReceiver damage=hitObj.GetComponent<DamageReceiver>();
-		if(damage!=null)
-			damage.ApplyDamage(this.damage);
+		DamageReceiver receiver=hitObj.GetComponent<DamageReceiver>();
+		if(receiver!=null)
+			receiver.ApplyDamage(damage);
 	}
 	
 	protected virtual void OnStop()
