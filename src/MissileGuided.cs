@@ -45,9 +45,9 @@ public class MissileGuided : MonoBehaviour
 	void Detonate()
 	{		
 		GameObject obj=Instantiate(explosion,transform.position,transform.rotation)as GameObject;
-		ExplosionController time=obj.GetComponent<ExplosionController>();
+		ExplosionController controller=obj.GetComponent<ExplosionController>();
 		
-		if(time)
+		if(controller)
 			 ExplosionPool.Instance.Explode(ExplosionPool.ExplosionType.simple,transform.position);		
 				
 		Destroy(gameObject);	
