@@ -49,21 +49,20 @@ public class ExplosionPool : MonoBehaviour
 		// Explode needs Start to have run, because the pools are built here.
 		simplePool = new ExplosionController[maxSimple];
 		
-		GameObject gmb;
-		Vector3 vc = transform.position;
+		GameObject explosion;
 		
 		for (uint i=0; i<maxSimple; i++)
 		{
-			gmb = Instantiate(simpleExp, Vector3.zero, Quaternion.identity) as GameObject;
-			simplePool[i] = gmb.GetComponent<ExplosionController>();
+			explosion = Instantiate(simpleExp, Vector3.zero, Quaternion.identity) as GameObject;
+			simplePool[i] = explosion.GetComponent<ExplosionController>();
 		}
 		
 		hugePool = new ExplosionController[maxHuge];
 		
 		for (uint i=0; i<maxHuge; i++)
 		{
-			gmb = Instantiate(hugeExp, Vector3.zero, Quaternion.identity) as GameObject;
-			hugePool[i] = gmb.GetComponent<ExplosionController>();
+			explosion = Instantiate(hugeExp, Vector3.zero, Quaternion.identity) as GameObject;
+			hugePool[i] = explosion.GetComponent<ExplosionController>();
 		}
 	}
 	
