@@ -73,29 +73,29 @@ public class AmmoPool : MonoBehaviour
     void InstantiateEnemyAmmo()
     {
         enemyCachedBullets = new Queue<BulletController>();
-        Transform tmpNew = Instantiate(enemyBulletPref) as Transform;
-        tmpNew.gameObject.SetActive(false);
+        Transform bullet = Instantiate(enemyBulletPref) as Transform;
+        bullet.gameObject.SetActive(false);
         // Only the bullets made in this loop are queued and parented under the pool. The one made
         // before the loop is left inactive on its own.
         for(int i = 0; i < enemyBulletAmmount; i++)
         {
-            tmpNew = Instantiate(enemyBulletPref) as Transform;
-            enemyCachedBullets.Enqueue(tmpNew.GetComponent<BulletController>());
-            tmpNew.gameObject.transform.parent = transform;
-            tmpNew.gameObject.SetActive(false);
+            bullet = Instantiate(enemyBulletPref) as Transform;
+            enemyCachedBullets.Enqueue(bullet.GetComponent<BulletController>());
+            bullet.gameObject.transform.parent = transform;
+            bullet.gameObject.SetActive(false);
         }
     }
     void InstantiatePlayerAmmo()
     {
         playerCachedBullets = new Queue<BulletController>();
-        Transform tmpNew = Instantiate(playerBulletPref) as Transform;
-        tmpNew.gameObject.SetActive(false);
+        Transform bullet = Instantiate(playerBulletPref) as Transform;
+        bullet.gameObject.SetActive(false);
 		for(int i = 0; i < playerBulletAmmount; i++)
         {
-            tmpNew = Instantiate(playerBulletPref) as Transform;
-            playerCachedBullets.Enqueue(tmpNew.GetComponent<BulletController>());
-            tmpNew.gameObject.transform.parent = transform;
-            tmpNew.gameObject.SetActive(false);
+            bullet = Instantiate(playerBulletPref) as Transform;
+            playerCachedBullets.Enqueue(bullet.GetComponent<BulletController>());
+            bullet.gameObject.transform.parent = transform;
+            bullet.gameObject.SetActive(false);
         }
     }
 
