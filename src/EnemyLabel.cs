@@ -113,7 +113,7 @@ public class EnemyLabel : MonoBehaviour
 		UpdateVisibleEnemiesList();
 		
 		// do not lock anything in case of, cause otherwise you're not able to hit down the target with the weapons
-		if(airplaneCombat.CurrentMissile.type != AmmoType.GUIDED_MISSILE && (int)airplaneCombat.CurrentMissile.type != 0)
+		if(airplaneCombat.CurrentMissile.type != AmmoType.GUIDED_MISSILE && airplaneCombat.CurrentMissile.type != AmmoType.BOMB)
 		{
 			return;
 		}
@@ -234,7 +234,7 @@ public class EnemyLabel : MonoBehaviour
 		id = id >= visibleEnemies.Count-1? 0:id +1; 		
 		while( id != start)
 		{
-			if( visibleEnemies[id].GetComponent<EnemyAI>().type == AirplaneCombat.Instance.CurrentMissile.targetType || (int)AirplaneCombat.Instance.CurrentMissile.targetType == 0)
+			if( visibleEnemies[id].GetComponent<EnemyAI>().type == AirplaneCombat.Instance.CurrentMissile.targetType || AirplaneCombat.Instance.CurrentMissile.targetType == TargetType.ANY)
 			{
 				SetTarget(visibleEnemies[id]);
 				break;
@@ -263,7 +263,7 @@ public class EnemyLabel : MonoBehaviour
 		id = id <= 0? visibleEnemies.Count -1:id -1;
 		while( id != start)
 		{
-			if( visibleEnemies[id].GetComponent<EnemyAI>().type == AirplaneCombat.Instance.CurrentMissile.targetType || (int)AirplaneCombat.Instance.CurrentMissile.targetType == 0)
+			if( visibleEnemies[id].GetComponent<EnemyAI>().type == AirplaneCombat.Instance.CurrentMissile.targetType || AirplaneCombat.Instance.CurrentMissile.targetType == TargetType.ANY)
 			{
 				SetTarget(visibleEnemies[id]);
 				break;
@@ -280,7 +280,7 @@ public class EnemyLabel : MonoBehaviour
 		
 		foreach(GameObject enemy in visibleEnemies)
 		{
-			if( enemy.GetComponent<EnemyAI>().type != AirplaneCombat.Instance.CurrentMissile.targetType && (int)AirplaneCombat.Instance.CurrentMissile.targetType != 0)
+			if( enemy.GetComponent<EnemyAI>().type != AirplaneCombat.Instance.CurrentMissile.targetType && AirplaneCombat.Instance.CurrentMissile.targetType != TargetType.ANY)
 				continue;
 			
 			// Measured from this object, not from the player plane as in ClosestEnemy.
