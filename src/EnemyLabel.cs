@@ -316,9 +316,7 @@ public class EnemyLabel : MonoBehaviour
 		float p2angle = Vector3.Dot(s_CTDir, p2.normalized);
 		// Higher score sorts first; the difference is scaled by a million so small gaps survive
 		// the int cast.
-		int score = (int)((p2dist*p2angle-p1dist*p1angle)*1000000.0f);
-			
-		return score;
+		return (int)((p2dist*p2angle-p1dist*p1angle)*1000000.0f);
 	}
 	
 	// add and init target's sprite
@@ -350,8 +348,6 @@ public class EnemyLabel : MonoBehaviour
 				spriteList.Add(sprite);
 			}
 		}
-		
-		DamageReceiver dmgRec = enemy.GetComponent<DamageReceiver>();
 		
 		go.transform.position += Vector3.up *70;
 	}
