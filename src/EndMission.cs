@@ -333,24 +333,24 @@ public class EndMission : MonoBehaviour
 		for (int i = 0; i < badgesFileNames.Length; i++)
 		{
 			// badges
-			UISprite sptTmp = UIManager.Instance.uiHangarEnd.addSprite(badgesFileNames[i], 0, 0);
-			sptTmp.setSize(badgeProp, badgeProp);
-			sptTmp.parentUIObject = backgroundSpt;
+			UISprite badge = UIManager.Instance.uiHangarEnd.addSprite(badgesFileNames[i], 0, 0);
+			badge.setSize(badgeProp, badgeProp);
+			badge.parentUIObject = backgroundSpt;
 
 			// color
 			if (i != badgeIndex)
 			{
 				// Badges that were not earned are shown at 10% alpha.
-				Color col = sptTmp.color;
+				Color col = badge.color;
 				col.a = 0.1f;
 
-				sptTmp.color = col;
+				badge.color = col;
 			}
 
-			layout.addChild(sptTmp);
+			layout.addChild(badge);
 
 			// opt
-			objectsToDeactivate.Add(sptTmp);
+			objectsToDeactivate.Add(badge);
 		}
 
 		layout.zIndex = -10f;
