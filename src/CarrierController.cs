@@ -36,20 +36,20 @@ public class CarrierController : MonoBehaviour {
 		if(hitPoints >0) {
 			float normLife = hitPoints/totalPoints;
 			
-			GameObject clm = new GameObject("_CarrierLifeSprite");
+			GameObject holder = new GameObject("_CarrierLifeSprite");
 			// The bar is left-anchored: a shorter bar shifts left by 100 * coefficient * lost
 			// fraction.
-			clm.transform.position = new Vector3(-Screen.width * spriteCoefficient + 136 * spriteCoefficient - 100*spriteCoefficient*(1-normLife), 424, 1);
+			holder.transform.position = new Vector3(-Screen.width * spriteCoefficient + 136 * spriteCoefficient - 100*spriteCoefficient*(1-normLife), 424, 1);
 			
 			
 			// The texture row chosen changes at one third and two thirds of full life.
 			if(normLife < 0.33f)
-				lifeSprite = CSpriteManager.Instance.AddSprite(clm, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 144, 40,8, false);
+				lifeSprite = CSpriteManager.Instance.AddSprite(holder, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 144, 40,8, false);
 			else if(normLife < 0.66f) {
-				lifeSprite = CSpriteManager.Instance.AddSprite(clm, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 137, 40,8, false);
+				lifeSprite = CSpriteManager.Instance.AddSprite(holder, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 137, 40,8, false);
 			}
 			else {
-				lifeSprite = CSpriteManager.Instance.AddSprite(clm, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 129, 40, 8, false);
+				lifeSprite = CSpriteManager.Instance.AddSprite(holder, 200*spriteCoefficient*normLife, 30*spriteCoefficient, 0, 129, 40, 8, false);
 			}
 		} else {
 			 // Explosions at the center and 80 units fore and aft cover the length of the hull.
