@@ -86,8 +86,8 @@ public class FollowAirplane : MonoBehaviour {
 		airpCams[camIndx].OnExit();
 		camIndx = index;
 		airpCams[camIndx].OnEnter();
-		skycam.fov = (float)airpCams[camIndx].cam.fov;
-		arrowCam.fov = (float)airpCams[camIndx].cam.fov;
+		skycam.fov = airpCams[camIndx].cam.fov;
+		arrowCam.fov = airpCams[camIndx].cam.fov;
 		
 		shakeCam = gameObject.AddComponent(typeof(ShakeEffect)) as ShakeEffect;
 		uiCam = UIManager.Instance.uiCamera;
@@ -163,8 +163,8 @@ public class FollowAirplane : MonoBehaviour {
 		
 		airpCams[camIndx].OnEnter();
 		
-		skycam.fov = (float)airpCams[camIndx].cam.fov;
-		arrowCam.fov = (float)airpCams[camIndx].cam.fov;
+		skycam.fov = airpCams[camIndx].cam.fov;
+		arrowCam.fov = airpCams[camIndx].cam.fov;
 		LockTarget.Instance.CameraChanged(airpCams[camIndx]);
 		StateKeeper.Instance.currentCam = camIndx;
 	}
@@ -179,8 +179,8 @@ public class FollowAirplane : MonoBehaviour {
 		
 		airpCams[camIndx].OnEnter();
 		
-		skycam.fov = (float)airpCams[camIndx].cam.fov;
-		arrowCam.fov = (float)airpCams[camIndx].cam.fov;
+		skycam.fov = airpCams[camIndx].cam.fov;
+		arrowCam.fov = airpCams[camIndx].cam.fov;
 		LockTarget.Instance.CameraChanged(airpCams[camIndx]);
 		StateKeeper.Instance.currentCam = camIndx;
 	}
@@ -244,8 +244,8 @@ public class FollowAirplane : MonoBehaviour {
 			airpCams[i].SetFov(time);
 		}
 		
-		skycam.fov = (float)airpCams[camIndx].cam.fov;
-		arrowCam.fov = (float)airpCams[camIndx].cam.fov;
+		skycam.fov = airpCams[camIndx].cam.fov;
+		arrowCam.fov = airpCams[camIndx].cam.fov;
 		if (panelCam != null) {
 			panelCam.SetFov(time);
 		}
