@@ -85,7 +85,7 @@ public class MoverController : MonoBehaviour
 		boostCooldown = airplane.boostCooldown;
 		boostState = BoostStates.READY;
 		followAirp = FollowAirplane.Instance;
-		_audio = GetComponent<AudioSource>() as AudioSource;
+		_audio = GetComponent<AudioSource>();
 		transf = transform;
 		CheckControls();
 		StartCoroutine("MeasureAltitude");
