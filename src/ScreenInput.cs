@@ -419,10 +419,10 @@ public class ScreenInput : MonoBehaviour {
 	private void SetDelegadesActions() {
 		// machineOn and machineOff are only set when a "Player" object exists. Without one, the
 		// machine gun handlers do nothing.
-		GameObject o = GameObject.Find("Player") as GameObject;
+		GameObject player = GameObject.Find("Player");
 		
-		if (o){
-			MachineGun mg = o.GetComponent(typeof(MachineGun)) as MachineGun;
+		if (player){
+			MachineGun mg = player.GetComponent(typeof(MachineGun)) as MachineGun;
 			machineOn = new Actions(mg.StartShooting);
 			
 			machineOff = new Actions(mg.StopShooting);

@@ -103,9 +103,9 @@ public class ScreenInput1 : MonoBehaviour {
 		camera_btn.onExit = SwitchCamera.Instance.SwitchCam;
 
 		machinegun_btn = new TouchButton(machinegunPos, machinegun, machinegunPressed);
-		GameObject o = GameObject.Find("Player");
-		if (o) {
-			MachineGun mg = o.GetComponent<MachineGun>();
+		GameObject player = GameObject.Find("Player");
+		if (player) {
+			MachineGun mg = player.GetComponent<MachineGun>();
 			machinegun_btn.onEnter = mg.StartShooting;
 			machinegun_btn.onExit = mg.StopShooting;
 		}
