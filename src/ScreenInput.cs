@@ -481,13 +481,13 @@ public class ScreenInput : MonoBehaviour {
 
 		Rect newRect;
 		float screenHeight, screenWidth;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		screenHeight = 768.0f;
 		screenWidth = 1024.0f;
-		screenProp = Screen.height / screenHeight;
-		screenProp2 = Screen.width / screenWidth;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp, orig.height * screenProp);
+		heightRatio = Screen.height / screenHeight;
+		widthRatio = Screen.width / screenWidth;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * heightRatio, orig.height * heightRatio);
 		return newRect;
 	}
 	
@@ -498,13 +498,13 @@ public class ScreenInput : MonoBehaviour {
 	private Rect ResizeRectProp (Rect orig) {
 		Rect newRect;
 		float screenHeight, screenWidth;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		screenHeight = 768.0f;
 		screenWidth = 1024.0f;
-		screenProp = Screen.height / screenHeight;
-		screenProp2 = Screen.width / screenWidth;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp2, orig.height * screenProp);
+		heightRatio = Screen.height / screenHeight;
+		widthRatio = Screen.width / screenWidth;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * widthRatio, orig.height * heightRatio);
 		return newRect;
 	}
 	
@@ -514,12 +514,12 @@ public class ScreenInput : MonoBehaviour {
 	private static Vector2 ScreenResizeProportion() {
 		
 		float screenHeight, screenWidth;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		screenHeight = 768.0f;
 		screenWidth = 1024.0f;
-		screenProp = Screen.height / screenHeight;
-		screenProp2 = Screen.width / screenWidth;
-		return new Vector2 (screenProp2, screenProp);
+		heightRatio = Screen.height / screenHeight;
+		widthRatio = Screen.width / screenWidth;
+		return new Vector2 (widthRatio, heightRatio);
 	}
 	
 	private void ResizeRects () {

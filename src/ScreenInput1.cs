@@ -259,35 +259,35 @@ public class ScreenInput1 : MonoBehaviour {
 
 	private Rect ResizeRect (Rect orig) {
 		Rect newRect;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp, orig.height * screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * heightRatio, orig.height * heightRatio);
 		return newRect;
 	}
 
 	private Rect ResizeRectProp (Rect orig) {
 		Rect newRect;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp2, orig.height * screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * widthRatio, orig.height * heightRatio);
 		return newRect;
 	}
 
 	private static Vector2 ScreenResizeProportion() {
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		return new Vector2 (screenProp2, screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		return new Vector2 (widthRatio, heightRatio);
 	}
 
 	private void ResizeRects () {
