@@ -361,14 +361,13 @@ public class GameController : MonoBehaviour
 	public void Load(bool lockTime)
 	{
 		//adds a UIText object showing the loading text
-		UIToolkit uiTextTemp = UIManager.Instance.uiText;
-		UIText textVar = new UIText(uiTextTemp,"Arimo", "Arimo_0.png");
-		string s1 = Localization.GlobalStr("ING_LOADING");
-		Debug.Log(s1);
-		UITextInstance textvar = textVar.addTextInstance(s1 + "...",0,0);
-		textvar.textScale = 0.002f * Screen.height;
+		UIText uiText = new UIText(UIManager.Instance.uiText,"Arimo", "Arimo_0.png");
+		string loading = Localization.GlobalStr("ING_LOADING");
+		Debug.Log(loading);
+		UITextInstance loadingText = uiText.addTextInstance(loading + "...",0,0);
+		loadingText.textScale = 0.002f * Screen.height;
 		//position at bottom left
-		textvar.positionFromBottomLeft(0.05f,0.05f);
+		loadingText.positionFromBottomLeft(0.05f,0.05f);
 		
 		//calls coroutine loading
 		StartCoroutine ("Loading", lockTime);
