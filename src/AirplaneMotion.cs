@@ -70,15 +70,15 @@ public class AirplaneMotion : MonoBehaviour
 		// Airplane before this Start runs.
 		airplane = PlaneManager.Instance.Airplane;
 		airplane.transform.localPosition = Vector3.zero;
-		Transform myTransform = PlaneManager.Instance.transform;
+		Transform planeManagerTransf = PlaneManager.Instance.transform;
 		float mountainZ = airplane.transform.localPosition.z;
 		// Parenting the whole PlaneManager under this rig makes the chosen model follow the
 		// smoothed position set in FixedUpdate.
-		myTransform.parent = transform;
-		myTransform.localPosition = Vector3.forward * PlaneManager.Instance.AdjustedVectorPos().z;
+		planeManagerTransf.parent = transform;
+		planeManagerTransf.localPosition = Vector3.forward * PlaneManager.Instance.AdjustedVectorPos().z;
 		// The 180 degree roll here and on the follower is the neutral pose; FixedUpdate tilts
 		// around 180 and ResetPlanePosition returns to it.
-		myTransform.localRotation = Quaternion.Euler(0, 0, 180);
+		planeManagerTransf.localRotation = Quaternion.Euler(0, 0, 180);
 		airplane.StartUpdateParts();
 		life = airplane.defense;
 		totalLife = life;
