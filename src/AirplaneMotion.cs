@@ -71,7 +71,6 @@ public class AirplaneMotion : MonoBehaviour
 		airplane = PlaneManager.Instance.Airplane;
 		airplane.transform.localPosition = Vector3.zero;
 		Transform planeManagerTransf = PlaneManager.Instance.transform;
-		float mountainZ = airplane.transform.localPosition.z;
 		// Parenting the whole PlaneManager under this rig makes the chosen model follow the
 		// smoothed position set in FixedUpdate.
 		planeManagerTransf.parent = transform;
