@@ -30,8 +30,7 @@ public class AdjustAccelerometer : MonoBehaviour {
 		area = RectUtility.PropToRect(areaProp);
 		
 		txtRct = RectUtility.PropToRect(txtProp);
-		int fntSz = (int)(textPropSize * Screen.height);
-		textstyle.fontSize = fntSz;
+		textstyle.fontSize = (int)(textPropSize * Screen.height);
 		
 		Rect btn = RectUtility.PropToRectHSqr(btnProp);
 		// Centres the button horizontally inside the area.

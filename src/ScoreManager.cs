@@ -160,9 +160,8 @@ public class ScoreManager : MonoBehaviour
 		string text = "+ " + this.totalScored.ToString("C");
 		if (this.multiplier > 0)
 		{
-			string str = text;
 			// Multiplier counts earlier hits, so the second hit shows 2X.
-			text = str + " " + (this.multiplier + 1) + "X";
+			text = text + " " + (this.multiplier + 1) + "X";
 		}
 		this.text.text = text;
 	}

@@ -11,9 +11,7 @@ public class TimedMessage : MonoBehaviour
 	
 	void Start () 
 	{
-		string alldata=MissionManager.Instance.currentMission.GetLocalizedMsg(message.tag);
-			
-			message.msg=alldata;
+		message.msg=MissionManager.Instance.currentMission.GetLocalizedMsg(message.tag);
 		
 		AvatarPlayback.Instance.CreateMessage(message);
 		StartCoroutine("WaitToPlay");
