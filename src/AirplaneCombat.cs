@@ -62,7 +62,7 @@ public class AirplaneCombat : MonoBehaviour
         if (!StateKeeper.Instance.SoundOn) weaponAudio.mute = true;
         missiles = WeaponManager.Weapons;
         // Reading Airplane here spawns the player's plane if none exists yet.
-        mPositions = PlaneManager.Instance.Airplane.missileLaunchPos;;
+        mPositions = PlaneManager.Instance.Airplane.missileLaunchPos;
         missilePool = MissilePool.Instance;
     }
 

@@ -304,7 +304,7 @@ public class ScreenInput : MonoBehaviour {
 	}
 
 	public void BoostReady (bool ready) {
-		boost_btn.color = ready ? Color.white : Color.red;;
+		boost_btn.color = ready ? Color.white : Color.red;
 	}
 
 	#endregion
