@@ -114,20 +114,20 @@ public class FollowAirplane : MonoBehaviour {
 			
 		if (!MoverController.Instance.IsStart) return;
 		
-		float tiltDelta = 180;
+		float targetTilt = 180;
 		
 		if (Mathf.Abs(MoverController.Instance.Yaw) > 0.01f) {
 			// Yaw of 0.4 gives 180 - 20 = 160; the result is clamped to 160..200 so the tilt never
 			// passes 20 degrees either way.
-			tiltDelta = 180-MoverController.Instance.Yaw*50;
+			targetTilt = 180-MoverController.Instance.Yaw*50;
 		}
 		
-		if (tiltDelta <= 160)
-			tiltDelta = 160;
-		else if (tiltDelta >= 200)
-			tiltDelta = 200;
+		if (targetTilt <= 160)
+			targetTilt = 160;
+		else if (targetTilt >= 200)
+			targetTilt = 200;
 		
-		tiltObj.localEulerAngles = Vector3.Lerp(tiltObj.localEulerAngles, new Vector3(0,0,tiltDelta), 2f*Time.deltaTime);
+		tiltObj.localEulerAngles = Vector3.Lerp(tiltObj.localEulerAngles, new Vector3(0,0,targetTilt), 2f*Time.deltaTime);
 		
 		// In the cockpit views (index 2 and up) the tilt follows the cockpit camera instead of the
 		// yaw lerp, turned 180 degrees about forward.
