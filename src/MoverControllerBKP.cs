@@ -86,10 +86,10 @@ public class MoverControllerBKP : MonoBehaviour
 		// them only in that mode.
 		if (StateKeeper.Instance.MMControl == MovementControl.TouchPad)
 		{
-			GameObject gameObject = new GameObject("_joystick");
-			gameObject.layer = LayerMask.NameToLayer("UI Layer");
-			gameObject.transform.position = new Vector3(this.pos.x + this.size.x * 0.5f, this.pos.y + this.size.y * 0.5f + 10f * this.spriteCoefficient, 0f);
-			this.joystickSprite = CSpriteManager.Instance.AddSprite(gameObject, this.size.x / 3f, this.size.y / 3f, 3, 79, 40, 40, false);
+			GameObject joystickObj = new GameObject("_joystick");
+			joystickObj.layer = LayerMask.NameToLayer("UI Layer");
+			joystickObj.transform.position = new Vector3(this.pos.x + this.size.x * 0.5f, this.pos.y + this.size.y * 0.5f + 10f * this.spriteCoefficient, 0f);
+			this.joystickSprite = CSpriteManager.Instance.AddSprite(joystickObj, this.size.x / 3f, this.size.y / 3f, 3, 79, 40, 40, false);
 			this.jsInitPos = this.joystickSprite.client.transform.position;
 			CSpriteManager.Instance.MoveToFront(this.joystickSprite);
 			this.jsMoveArea = SpriteCamera.Instance.GetTouchArea(this.joystickSprite.client.transform.position, this.size.x, this.size.y);
@@ -174,7 +174,7 @@ public class MoverControllerBKP : MonoBehaviour
 		{
 			Screen.lockCursor = true;
 		}
-		Vector3 vector = Vector3.zero;
+		Vector3 torque = Vector3.zero;
 		this.moveDirection = base.transform.TransformDirection(Vector3.forward);
 		// Velocity is set directly each step, so throttle alone decides speed and collisions
 		// cannot slow the plane for long.
@@ -182,17 +182,17 @@ public class MoverControllerBKP : MonoBehaviour
 		// Inputs inside the deltaAim dead zone leave the heading unchanged.
 		if (Mathf.Abs(this.yaw) > this.deltaAim || Mathf.Abs(this.pitch) > this.deltaAim)
 		{
-			vector = this.yaw * base.transform.right + this.pitch * base.transform.up;
+			torque = this.yaw * base.transform.right + this.pitch * base.transform.up;
 			// Only the direction of input is kept; turn rate comes from deltaTime times
 			// sensitivity, not from stick size.
-			vector.Normalize();
-			vector *= Time.deltaTime * this.currentSensitivity;
-			float x = Quaternion.LookRotation(this.moveDirection + vector).eulerAngles.x;
+			torque.Normalize();
+			torque *= Time.deltaTime * this.currentSensitivity;
+			float x = Quaternion.LookRotation(this.moveDirection + torque).eulerAngles.x;
 			// Rejects steps whose pitch angle lands in 70..90 or 270..290 degrees, keeping the
 			// nose out of near-vertical climbs and dives.
 			if ((x >= 90f || x <= 70f) && (x <= 270f || x >= 290f))
 			{
-				this.moveDirection += vector;
+				this.moveDirection += torque;
 				base.transform.rotation = Quaternion.LookRotation(this.moveDirection);
 			}
 		}
