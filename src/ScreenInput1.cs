@@ -103,9 +103,9 @@ public class ScreenInput1 : MonoBehaviour {
 		camera_btn.onExit = SwitchCamera.Instance.SwitchCam;
 
 		machinegun_btn = new TouchButton(machinegunPos, machinegun, machinegunPressed);
-		GameObject o = GameObject.Find("Player");
-		if (o) {
-			MachineGun mg = o.GetComponent<MachineGun>();
+		GameObject player = GameObject.Find("Player");
+		if (player) {
+			MachineGun mg = player.GetComponent<MachineGun>();
 			machinegun_btn.onEnter = mg.StartShooting;
 			machinegun_btn.onExit = mg.StopShooting;
 		}
@@ -259,35 +259,35 @@ public class ScreenInput1 : MonoBehaviour {
 
 	private Rect ResizeRect (Rect orig) {
 		Rect newRect;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp, orig.height * screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * heightRatio, orig.height * heightRatio);
 		return newRect;
 	}
 
 	private Rect ResizeRectProp (Rect orig) {
 		Rect newRect;
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		newRect = new Rect (orig.x * screenProp2, orig.y * screenProp,
-		                    orig.width * screenProp2, orig.height * screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		newRect = new Rect (orig.x * widthRatio, orig.y * heightRatio,
+		                    orig.width * widthRatio, orig.height * heightRatio);
 		return newRect;
 	}
 
 	private static Vector2 ScreenResizeProportion() {
-		float screenProp, screenProp2;
+		float heightRatio, widthRatio;
 		float screenHeight = Screen.height;
 		float screenWidth = Screen.width;
-		screenProp = screenHeight / 768f;
-		screenProp2 = screenWidth / 1024f;
-		return new Vector2 (screenProp2, screenProp);
+		heightRatio = screenHeight / 768f;
+		widthRatio = screenWidth / 1024f;
+		return new Vector2 (widthRatio, heightRatio);
 	}
 
 	private void ResizeRects () {
